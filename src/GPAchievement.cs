@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public enum GPAchievementType {
+	TYPE_STANDARD = 0,
+	TYPE_INCREMENTAL = 1		
+}
+
+
+/// <summary>
+/// STATE_UNLOCKED is 0, so an unset state reads as unlocked.
+/// </summary>
+public enum GPAchievementState
+{
+	STATE_UNLOCKED = 0,
+	STATE_REVEALED = 1,
+	STATE_HIDDEN = 2	
+}

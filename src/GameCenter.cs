@@ -1,0 +1,124 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.SocialPlatforms.GameCenter;
+public class GameCenter : GameCenterBase
+{       
+    static string progress_start = "Progress_start";
+    static string progress_facebook = "Progress_facebook";
+    static string progress_1hour = "Progress_1hour";
+    static string progress_10times = "Progress_10times";
+
+    static string speed_done = "Speed_done";
+    static string speed_allstars = "Speed_allstars";
+    static string speed_100jumps = "Speed_100jumps";
+    static string speed_200batuts = "Speed_200batuts";
+    
+    static string clown_done = "Clown_done";
+    static string clown_allstars = "Clown_allstars";
+    static string clown_100box = "Clown_100box";
+    static string clown_100bubble = "Clown_100bubble";   
+    
+    static string danger_done = "Danger_done";
+    static string danger_allstars = "Danger_allstars";
+    static string danger_100gun = "Danger_100gun";
+    static string danger_200brick = "Danger_200brick";
+
+    public static void ShowAchievmentUI() {
+		#if REPORTING
+        UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
+		#endif
+    }
+
+    public static void Init() {        
+    }
+
+	static void HandleBonusStar(int obj) {		
+	}
+
+	static void HandleState(PlayerState arg1, PlayerState arg2) {
+		if(arg1 == PlayerState.BubbleFly )
+			AddProgress(new ReportOperation(clown_100bubble, 1, false), false);
+	}
+
+	static void HandleFBState (FBState obj) {
+		switch(obj) {
+		case FBState.Login:
+		case FBState.User:
+			AddProgress(new ReportOperation(progress_facebook, 100, true));
+			break;
+		}
+	}
+
+	static void HandleMedalCount (int obj) {
+	}
+
+    static void HandleMechanicUse(MechanicType obj) {
+        switch (obj) {
+            case MechanicType.CannonPush:
+                AddProgress(new ReportOperation(danger_100gun, 1), false);               
+			break;
+            case MechanicType.Trampline:
+                AddProgress(new ReportOperation(speed_200batuts, 0.5), false);
+			break;
+            case MechanicType.BananaBreak:
+                AddProgress(new ReportOperation(clown_100box, 1), false);
+			break;
+            case MechanicType.BreakStill:
+                AddProgress(new ReportOperation(danger_200brick, 0.5), false);
+			break;
+        }
+    }
+
+	static void HandleConditionAdd (ConditionType obj) {
+		switch (obj) {
+			case ConditionType.jump:
+				AddProgress(new ReportOperation(speed_100jumps, 1), false);
+				break;
+		}
+	}
+
+    static void HandleStartLevel(int packId, int levelId, bool isDayMode) {				
+        AddProgress(new ReportOperation(progress_start, 100), true);
+    }	
+    
+    static void HandlePackUpdate(PackProgress obj) {						
+		if(obj.IsPassed) {			
+			switch (obj.Id) {
+				case 1:
+                AddProgress(new ReportOperation(speed_done, 100), true);
+				break;
+				case 2:
+                AddProgress(new ReportOperation(clown_done, 100), true);
+				break;
+				case 3:
+                AddProgress(new ReportOperation(danger_done, 100), true);
+				break;
+			}
+        }
+		if(obj.IsAllStars) {				
+			switch (obj.Id) {
+				case 1:
+				AddProgress(new ReportOperation(speed_allstars, 100), true);
+				break;
+				case 2:
+				AddProgress(new ReportOperation(clown_allstars, 100), true);
+				break;
+				case 3:
+				AddProgress(new ReportOperation(danger_allstars, 100), true);
+				break;
+			}			
+		}
+
+    }
+
+    static void WinLevelHandler(int pack, int level, bool isDayMode, LevelResult result) {
+        AddProgress(new ReportOperation(progress_1hour, result.LevelTime / (60 * 60 / 100d)), true);
+    }
+    static void FailLevelHandler(int pack, int level, bool isDayMode, LevelResult result) {        
+        AddProgress(new ReportOperation(progress_1hour, result.LevelTime / (60 * 60 / 100d)), true);
+    }
+    static void ForceReloadLevelHandler(int pack, int level, bool isDayMode, LevelResult result) {
+        AddProgress(new ReportOperation(progress_1hour, result.LevelTime / (60 * 60 / 100d)), true);
+    }            
+}

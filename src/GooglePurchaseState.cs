@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+	/// <summary>
+	/// PURCHASED is 0, so the unset default reads as purchased.
+	/// </summary>
+	public enum GooglePurchaseState
+	{
+	    PURCHASED = 0,
+	    CANCELED = 1,
+		REFUNDED = 2
+	}

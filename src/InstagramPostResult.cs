@@ -1,0 +1,11 @@
+/// <summary>
+/// RESULT_OK is 0; nonzero values are failure or cancel cases.
+/// </summary>
+public enum InstagramPostResult
+{
+    RESULT_OK = 0,
+    NO_APPLICATION_INSTALLED = 1,
+    USER_CANCELLED = 2,
+    SYSTEM_VERSION_ERROR = 3,
+    INTERNAL_EXCEPTION = 4
+}

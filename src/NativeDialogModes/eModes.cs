@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace NativeDialogModes {
+	/// <summary>
+	/// WEBVIEW_DIALOG_MODE is 0, the default when no mode is set.
+	/// </summary>
+	public enum eModes {
+		WEBVIEW_DIALOG_MODE,
+		FAST_APP_SWITCH_SHARE_DIALOG
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PackProgressList
+{
+    void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,8 @@
+using Soomla.Store;
+
+/// <summary>
+/// Empty class that defines no store assets for Android.
+/// </summary>
+public class StoreAssetsAndroid {
+
+}

@@ -1,0 +1,8 @@
+using Soomla.Store;
+
+/// <summary>
+/// Empty class that defines no store assets for iOS.
+/// </summary>
+public class StoreAssetsIOS {
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TrainingInLevelGun : MonoBehaviour
+{
+  
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

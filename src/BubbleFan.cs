@@ -96,7 +96,7 @@ public class BubbleFan : ToggledObjectBase
         // Raises gravity back toward 1 and reports true once it is exactly 1, which ends the grab.
         if (body.gravityScale < 1f)
         {
-            float val = Mathf.Max(body.gravityScale + (_gravitySpeedDown * Time.deltaTime), 1f);
+            float val = Mathf.Min(body.gravityScale + (_gravitySpeedDown * Time.deltaTime), 1f);
             body.gravityScale = val;
         }
         return (body.gravityScale == 1f);

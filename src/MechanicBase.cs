@@ -17,7 +17,7 @@ public class MechanicBase : SpriteBase
         Sytatro.Player.StateAction -= StateHandler;
     }
 
-    protected virtual void StateHandler(Sytatro.States prev, Sytatro.States curr)
+    protected virtual void StateHandler(States prev, States curr)
     {
     }
 

@@ -59,16 +59,15 @@ public class SpriteAnimatedImageBase : MonoBehaviour
 	// set alpha to the image
     private void GetAlpha(float value) {
 		num = (int)(value / deltaSize);
-		// Position within the band, divided again by band width.
-		float c = (value / deltaSize - num) / deltaSize;
+		// Position within the band, 0..1.
+		float c = value / deltaSize - num;
 		// Even bands fade image1 out and image2 in; odd bands reverse.
 		Vector2
 			val1 = num%2 == 0 ? new Vector2(1,0) : new Vector2(0, 1),
 			val2 = num%2 == 0 ? new Vector2(0,1) : new Vector2(1, 0);
 		Vector2 res = Vector2.Lerp(val1, val2, c);
-		// Color alpha is 0..1; scaling by 255 makes any value at or above 1/255 fully opaque.
-		color1.a = res.x*255;
-		color2.a = res.y*255;
+		color1.a = res.x;
+		color2.a = res.y;
 		image1.color = color1;
 		image2.color = color2;
     }

@@ -24,8 +24,8 @@ public class TrajectoryDotRender : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Changes are ignored while no sprite exists, or when targetLine is missing and
-	/// SettingInfo.i.showRaycastPoint is set. The sprite is switched only when the value actually
+	/// Changes are ignored while no sprite exists, or when targetLine is missing or
+	/// SettingInfo.i.showRaycastPoint is off. The sprite is switched only when the value actually
 	/// changes.
 	/// </summary>
 	private bool __isTargeting = false;
@@ -34,7 +34,7 @@ public class TrajectoryDotRender : MonoBehaviour
 		get { return __isTargeting; }
 		set
 		{
-			if (__isTargeting == value || sprite == null || (targetLine == null && SettingInfo.i.showRaycastPoint)) { return; }
+			if (__isTargeting == value || sprite == null || (targetLine == null || !SettingInfo.i.showRaycastPoint)) { return; }
 			__isTargeting = value;
 			sprite.enabled = value;
 		}

@@ -92,10 +92,9 @@ public class UIGameSettings : MonoBehaviour
 		custom1toogle.isOn  = SettingInfo.Id == 1;
 		custom2Toogle.isOn = SettingInfo.Id == 2;
 
-		// The fields open with SettingInfo.i while currSetting keeps its old value until a preset
-		// toggle is picked, so Save may write to a different id than the one whose values are
-		// shown.
-		Set(SettingInfo.i);
+		// The fields open with the active profile, and currSetting with them, so Save writes to the
+		// id whose values are shown.
+		ShowSetting(SettingInfo.Id);
 		if(defaultToogle != null)
 			defaultToogle.onValueChanged.AddListener((a) => { if(defaultToogle.isOn) ShowSetting(0); });
 		if(custom1toogle != null)

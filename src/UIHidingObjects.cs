@@ -22,9 +22,7 @@ public class UIHidingObjects : MonoBehaviour
     {
         if (toggle != null)
         {
-            // This lambda is a new delegate, not the one added in OnEnable, so RemoveListener does
-            // not detach that one.
-            toggle.onValueChanged.RemoveListener((value) => { PressToggle(value); });
+            toggle.onValueChanged.RemoveAllListeners();
         }
     }
 

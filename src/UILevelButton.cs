@@ -76,7 +76,7 @@ public class UILevelButton : MonoBehaviour
         // Only day-mode progress is shown; the isDayMode argument is passed along but not used for
         // the choice.
         ModeProgress cmp = progress.DayMode;
-        if (cmp.State == ProgressState.block)
+        if (cmp.State == ModeState.Blocked)
         {
             if (_name != null)
             {

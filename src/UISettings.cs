@@ -46,6 +46,8 @@ public class UISettings : MonoBehaviour
             backButton.onClick.RemoveAllListeners();
         if(testUnlockButton != null)
             testUnlockButton.onClick.RemoveAllListeners();
+        if(testResetGameCenter != null)
+            testResetGameCenter.onClick.RemoveAllListeners();
     }
 
     public void Show()

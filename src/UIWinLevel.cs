@@ -29,10 +29,10 @@ public class UIWinLevel : MonoBehaviour
             });
             
         if(reloadButton != null)
-            reloadButton.onClick.AddListener(GameController.ReloadLevel);
+            reloadButton.onClick.AddListener(() => GameController.ReloadLevel());
             
         if(nextButton != null)
-            nextButton.onClick.AddListener(GameController.NextLevel);
+            nextButton.onClick.AddListener(() => GameController.NextLevel());
 
         // The next button is re-evaluated whenever progress is saved, because winning may open the
         // next level after this screen appears.

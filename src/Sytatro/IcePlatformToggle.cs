@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Sytatro
 {
 [RequireComponent(typeof(Collider2D))]
-[RequireComponent(typeof(AtlasSprite))]
+[RequireComponent(typeof(Sytatro.Render.PackedSprite))]
 public class IcePlatformToggle : Toggle
 {
     [SerializeField]

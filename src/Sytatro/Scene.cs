@@ -170,7 +170,7 @@ namespace Sytatro
 
             // The camera tracks the barrel pivot while aiming a cannon, otherwise the player. It
             // only does so while zoom-roll is in its Position state.
-            if (CameraFollowPlayer && (GameCamera.Instance.ZoomRollState == ZoomRoll.ZoomRollStates.Position))
+            if (CameraFollowPlayer && (GameCamera.Instance.ZoomRollState == ZoomRollStates.None))
             {
                 if (flyingArrowAiming)
                 {

@@ -23,7 +23,7 @@ public class Toggle : XBehaviour
     {
             // Without an AtlasSprite, the state still changes but the image does not. The
             // subclasses require one.
-            AtlasSprite sprite=GetComponent<AtlasSprite>();
+            Sytatro.Render.PackedSprite sprite=GetComponent<Sytatro.Render.PackedSprite>();
             if(sprite != null)
             {
                 switch(State)

@@ -422,7 +422,7 @@ namespace Sytatro
 				Debug.DrawLine(position, position + tempVelocity, Color.cyan);
 
 				int layer = 1 << 12;
-				ray = Physics2D.CircleCast(position, _radius, Vector2.zero, layer);
+				ray = Physics2D.CircleCast(position, _radius, Vector2.zero, 100, layer);
 				bool touch = ray.collider != null && !ray.collider.gameObject.tag.Equals("Player");
 				if (ray.collider != null && ray.collider.isTrigger)
 				{

@@ -373,7 +373,7 @@ namespace Sytatro
 
 				// Zero-direction cast tests overlap at the current position, before moving; the
 				// final point is therefore one step past the overlap.
-				ray = Physics2D.CircleCast(localPosition, radius, Vector2.zero, mask);
+				ray = Physics2D.CircleCast(localPosition, radius, Vector2.zero, 100, mask);
 				ho = ray.collider != null && ray.rigidbody != Player.Instance.Body;
 				if (ho)
 				{

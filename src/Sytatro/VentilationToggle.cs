@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Sytatro
 {
-[RequireComponent(typeof(AtlasSprite))]
+[RequireComponent(typeof(Sytatro.Render.PackedSprite))]
 [RequireComponent(typeof(Collider2D))]
 public class VentilationToggle : Toggle
 {

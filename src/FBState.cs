@@ -1,7 +1,0 @@
-/// <summary>
-/// None is 0 and thus the default for an unset FBState.
-/// </summary>
-public enum FBState
-{
-	None,Login,Logout,User
-}

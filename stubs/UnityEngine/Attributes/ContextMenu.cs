@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine (UnityEngine.dll): ContextMenu, an editor menu entry that calls a method.
+using System;
+namespace UnityEngine;
+
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public sealed class ContextMenu : Attribute { public readonly string menuItem; public ContextMenu(string itemName) { menuItem = itemName; } }

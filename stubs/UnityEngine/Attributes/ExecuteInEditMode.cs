@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine (UnityEngine.dll): ExecuteInEditMode, lets a script run in the editor (no effect here).
+using System;
+namespace UnityEngine;
+
+[AttributeUsage(AttributeTargets.Class)]
+public sealed class ExecuteInEditMode : Attribute { }

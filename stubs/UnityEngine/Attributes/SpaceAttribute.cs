@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine (UnityEngine.dll): SpaceAttribute, a gap above a field in the inspector.
+using System;
+namespace UnityEngine;
+
+[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+public class SpaceAttribute : PropertyAttribute { public readonly float height; public SpaceAttribute() : this(8f) { } public SpaceAttribute(float height) { this.height = height; } }

@@ -1,0 +1,28 @@
+// Stand-in for the Unity engine (UnityEngine.dll): UnityEngine.UI graphics (Graphic, Image, Text). Nothing is drawn;
+// they hold what the code sets.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] Color m_Color = Color.white;
+        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+
+    public class Image : Graphic
+    {
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] float m_FillAmount = 1f;
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp(value, 0f, 1f); } }
+    }
+
+    public class Text : Graphic
+    {
+        [SerializeField] string m_Text = "";
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+    }
+}

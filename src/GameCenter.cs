@@ -30,6 +30,18 @@ public class GameCenter : GameCenterBase
     }
 
     public static void Init() {        
+        GameController.StartLevelAction += HandleStartLevel;
+        GameController.WinLevelAction += WinLevelHandler;
+        GameController.FailLevelAction += FailLevelHandler;
+        GameController.ForceReloadLevelAction += ForceReloadLevelHandler;
+        Progress.ActionPackUpdate += HandlePackUpdate;
+        Progress.ActionMedalCount += HandleMedalCount;
+        Progress.ActionBonusStar += HandleBonusStar;
+        FacebookManager.FBStateAction += HandleFBState;
+        PlayerController.MechanicUse += HandleMechanicUse;
+        PlayerController.ConditionAdd += HandleConditionAdd;
+        PlayerController.StateAction += HandleState;
+        Login();
     }
 
 	static void HandleBonusStar(int obj) {		

@@ -39,6 +39,8 @@ public class GameController : MonoBehaviour {
 
         PlayerController.WinAction  += () => WinLevel();
         PlayerController.FailAction += () => FailLevel();
+        Sytatro.Player.FinishWin  += () => WinLevel();
+        Sytatro.Player.FinishFail += () => FailLevel();
 
         // WaitForSeconds follows Time.timeScale, so AddGameSecond stops firing while Pause(true)
         // holds timeScale at 0.

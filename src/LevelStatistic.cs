@@ -19,6 +19,7 @@ public class LevelStatistic
         values = new Dictionary<object, int>();
 
         PlayerController.ConditionAdd += (type) => { Add(type); };
+        Sytatro.Player.ConditionAdd += (type) => { Add(type); };
         // Each game second adds one to the time counter, so the time result is measured in elapsed
         // seconds.
         GameController.AddGameSecond += () => { Add(ConditionType.time); };

@@ -152,6 +152,7 @@ public class Progress : MonoBehaviour
         if (state == FBState.Login || state == FBState.User)
         {
             Response.Log("UnLockFacebookPack");
+            UnLockPack(0);
         }
     }
 

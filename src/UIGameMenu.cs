@@ -45,6 +45,7 @@ public class UIGameMenu : MonoBehaviour
         UpdateValue(ConditionType.star, 0);
         LevelStatistic.Update += UpdateValue;
         LevelStatistic.ResetAll += HandleResetAll;
+        GameController.ActionPause += Pause;
 
         if (reloadButton != null)
         {
@@ -75,6 +76,7 @@ public class UIGameMenu : MonoBehaviour
     {
         LevelStatistic.Update -= UpdateValue;
         LevelStatistic.ResetAll -= HandleResetAll;
+        GameController.ActionPause -= Pause;
 
         if (reloadButton != null)
         {

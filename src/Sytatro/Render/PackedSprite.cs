@@ -53,6 +53,7 @@ namespace Sytatro.Render
 
         private void Start()
         {
+            PrepareSpriteInfo();
         }
 
         private void OnValidate()

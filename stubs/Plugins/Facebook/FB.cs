@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK for Unity: FB (init, login, logout, Graph API "/me" from a local profile), FBResult, HttpMethod.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -28,7 +29,7 @@ public static class FB
     {
         IsInitialized = true;
         Debug.Log("FB.Init: initialised");
-        if (onInitComplete != null) onInitComplete();
+        if (onInitComplete != null) FacebookResponder.Later(onInitComplete);
     }
 
     public static void Login(string scope = "", Action<FBResult> callback = null)
@@ -84,6 +85,29 @@ public static class FB
     static void Reply(Action<FBResult> callback, FBResult result)
     {
         if (!string.IsNullOrEmpty(result.Error)) Debug.Log("FB: error " + result.Error);
-        if (callback != null) callback(result);
+        if (callback != null) FacebookResponder.Later(() => callback(result));
+    }
+}
+
+// The SDK's answers come back later, as from the network: the next Update of a kept object runs them.
+class FacebookResponder : MonoBehaviour
+{
+    static FacebookResponder instance;
+    readonly Queue<Action> answers = new Queue<Action>();
+
+    public static void Later(Action answer)
+    {
+        if (instance == null)
+        {
+            var go = new GameObject("UnityFacebookSDKPlugin");
+            DontDestroyOnLoad(go);
+            instance = go.AddComponent<FacebookResponder>();
+        }
+        instance.answers.Enqueue(answer);
+    }
+
+    void Update()
+    {
+        for (int n = answers.Count; n > 0; n--) answers.Dequeue()();
     }
 }

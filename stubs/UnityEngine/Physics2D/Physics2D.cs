@@ -183,7 +183,7 @@ namespace UnityEngine
                     if (r > 0f && RayCircle(o, d, P[i], r, out float tv) && tv < t) { t = tv; n = (o + d * tv - P[i]).normalized; p = P[i]; }
                 }
             }
-            return t <= dist;
+            return t < float.PositiveInfinity && t <= dist;
         }
     }
 }

@@ -1,5 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.dll): UnityEngine.EventSystems, the UI base behaviour, pointer data
 // and the drag handler interfaces.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
@@ -10,6 +13,24 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
         public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+
+    // Unity delivers pointer events (clicks, drags) from the scene's EventSystem during its Update, so they land
+    // between the frame's FixedUpdate steps and its LateUpdate. Without an active EventSystem no UI input arrives.
+    public class EventSystem : UIBehaviour
+    {
+        [NonSerialized] Queue<Action> queue;
+        Queue<Action> pending { get { return queue ??= new Queue<Action>(); } }
+
+        public static EventSystem current { get; set; }
+
+        /// <summary>Stand-in only (not Unity's API): the host hands it a pointer event (e.g. () => scroll.OnDrag(data),
+        /// () => button.Press()) to deliver in the next frame's Update.</summary>
+        public void Post(Action deliver) { pending.Enqueue(deliver); }
+
+        protected override void OnEnable() { base.OnEnable(); current = this; }
+        protected override void OnDisable() { base.OnDisable(); if (current == this) current = null; }
+        protected virtual void Update() { while (pending.Count > 0) pending.Dequeue()(); }
     }
 
     public class PointerEventData

@@ -46,6 +46,8 @@ public class UIGameMenu : MonoBehaviour
         LevelStatistic.Update += UpdateValue;
         LevelStatistic.ResetAll += HandleResetAll;
         GameController.ActionPause += Pause;
+        // Shows the pause state of the moment, since a pause raised while this menu was closed went unheard.
+        Pause(Time.timeScale == 0);
 
         if (reloadButton != null)
         {

@@ -3,8 +3,7 @@ using UnityEngine;
 namespace Sytatro
 {
     /// <summary>
-    /// Bouncy surface: the trajectory predictors ask it for the rebound velocity, and a body
-    /// hitting it gets the same velocity.
+    /// Bouncy surface: the trajectory predictors ask it for the rebound velocity.
     /// </summary>
     [RequireComponent(typeof(Collider2D))]
     public class Trampoline : XBehaviour
@@ -35,21 +34,6 @@ namespace Sytatro
             }
             float mass = body != null && body.mass > 0f ? body.mass : 1f;
             return velocity + normal * (_force * dt / mass);
-        }
-
-        /// <summary>
-        /// The normal runs from the contact point to the body's centre, which for the ball is the
-        /// surface normal; relativeVelocity is taken as the speed before the hit.
-        /// </summary>
-        void OnCollisionEnter2D(Collision2D collision)
-        {
-            var body = collision.rigidbody;
-            if (body == null || collision.contacts.Length == 0)
-                return;
-            Vector2 normal = (Vector2)body.transform.position - collision.contacts[0].point;
-            if (normal == Vector2.zero)
-                normal = collision.contacts[0].normal;
-            body.velocity = GetVelocityForRigidbody(body, collision.relativeVelocity, normal, Time.fixedDeltaTime);
         }
     }
 }

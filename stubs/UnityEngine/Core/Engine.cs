@@ -265,9 +265,10 @@ namespace UnityEngine
                 place?.Invoke(root.transform);
             }
             finally { suspended--; }
-            foreach (var t in Below(root.transform))
-                foreach (var c in t.gameObject.components.ToArray())
-                    if (c.gameObject.activeInHierarchy) Wake(c);
+            if (suspended == 0)
+                foreach (var t in Below(root.transform))
+                    foreach (var c in t.gameObject.components.ToArray())
+                        if (c.gameObject.activeInHierarchy) Wake(c);
             return original is GameObject ? root : (Object)map[original];
         }
 

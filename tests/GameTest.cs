@@ -1,0 +1,62 @@
+// Each test plays a fresh start of the game: its own persistentDataPath, an empty engine, the game's statics as at
+// launch. Tests run one at a time, since the engine, like Unity, is one per process.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+    static bool initialised;
+    protected readonly string DataPath;
+
+    protected GameTest()
+    {
+        DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataPath);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
+        Environment.SetEnvironmentVariable("FB_PROFILE", null);
+        Host.Reset();
+        ResetStatics();
+    }
+
+    /// <summary>The game's static state as a new process has it: every static set again by its type's initializer.</summary>
+    static void ResetStatics()
+    {
+        var types = typeof(GameController).Assembly.GetTypes();
+        if (!initialised)
+        {
+            foreach (var t in types)
+                if (!t.ContainsGenericParameters) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+            initialised = true;
+        }
+        const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        foreach (var t in types)
+            if (!t.ContainsGenericParameters)
+                foreach (var f in t.GetFields(all))
+                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        foreach (var t in types)
+            if (!t.ContainsGenericParameters) t.TypeInitializer?.Invoke(null, null);
+    }
+
+    /// <summary>The player starts: scene 0 loads and runs its first frames.</summary>
+    protected static void Start()
+    {
+        Scenes.Start();
+        Host.Run(0.5f);
+    }
+
+    protected static void Click(string name) { Assert.True(Device.Click(name), name + " did not take the click"); Host.Frame(); }
+
+    protected static bool Active(string name) { return GameObject.Find(name) != null; }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+}

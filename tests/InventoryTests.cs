@@ -1,0 +1,74 @@
+// Inventory: lives come back with time (offline at launch, then by game seconds), stop at the cap, and are kept in
+// PlayerPrefs with the time of the last life; coins and boosts never go below zero.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class InventoryTests : GameTest
+{
+    /// <summary>The player starts with these lives, the last one gained that many seconds ago.</summary>
+    static void Launch(int lives, double secondsAgo)
+    {
+        PlayerPrefs.SetInt(Inventory.prefLife, lives);
+        PlayerPrefs.SetString(Inventory.prefLastLifeUpdateTime, DateTime.Now.AddSeconds(-secondsAgo).ToString());
+        new GameObject("Inventory").AddComponent<Inventory>();
+    }
+
+    static void GameSeconds(int n)
+    {
+        for (int i = 0; i < n; i++) RuleKit.Raise(typeof(GameController), "AddGameSecond");
+    }
+
+    static DateTime SavedTime { get { return DateTime.Parse(PlayerPrefs.GetString(Inventory.prefLastLifeUpdateTime)); } }
+
+    [Fact]
+    public void TimeAwayGivesWholeLivesAndTheRestCountsTowardTheNext()
+    {
+        Launch(2, 400);                                 // 180 s a life
+        Assert.Equal(4, Inventory.Life);
+        Assert.Equal(4, PlayerPrefs.GetInt(Inventory.prefLife));
+        Assert.Equal(140, Inventory.SecondToNextLifeRegenerate);
+        Assert.InRange((DateTime.Now.AddSeconds(-40) - SavedTime).TotalSeconds, -2, 2);
+    }
+
+    [Fact]
+    public void GameSecondsBringTheNextLifeAndStopAtTheCap()
+    {
+        Launch(4, 0);
+        GameSeconds(179);
+        Assert.Equal(4, Inventory.Life);
+        GameSeconds(2);
+        Assert.Equal(5, Inventory.Life);
+        Assert.Equal(5, PlayerPrefs.GetInt(Inventory.prefLife));
+        int left = Inventory.SecondToNextLifeRegenerate;
+        GameSeconds(200);
+        Assert.Equal(left, Inventory.SecondToNextLifeRegenerate);
+        Assert.Equal(5, Inventory.Life);
+    }
+
+    [Fact]
+    public void LosingALifeWhenFullStartsTheClock()
+    {
+        Launch(5, 1000);
+        Assert.Equal(5, Inventory.Life);
+        GameSeconds(10);
+        Inventory.RemoveLifes(1);
+        Assert.Equal(4, PlayerPrefs.GetInt(Inventory.prefLife));
+        Assert.Equal(180, Inventory.SecondToNextLifeRegenerate);
+        Assert.InRange((DateTime.Now - SavedTime).TotalSeconds, -2, 2);
+        GameSeconds(181);
+        Assert.Equal(5, Inventory.Life);
+    }
+
+    [Fact]
+    public void CoinsAndBoostsNeverGoBelowZero()
+    {
+        Launch(5, 0);
+        Inventory.AddCoins(30);
+        Inventory.RemoveCoins(50);
+        Inventory.AddBoost(2, BoostType.Fire);
+        Inventory.RemoveBoost(5, BoostType.Fire);
+        Assert.Equal((0, 0), (Inventory.Coin, Inventory.BoostFire));
+        Assert.Equal((0, 0), (PlayerPrefs.GetInt(Inventory.prefCoin), PlayerPrefs.GetInt(Inventory.prefBoostFire)));
+    }
+}

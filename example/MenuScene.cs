@@ -119,8 +119,8 @@ public static class MenuScene
         game.AddComponent<UIGameMenu>()
             .Set("reloadButton", Btn("ReloadButton", ig, "Reload")).Set("pauseButton", Btn("PauseButton", ig, "Pause"))
             .Set("hintButton", Btn("HintButton", ig, "Hint")).Set("conditionPrefab", row)
-            .Set("star1", Kit.Obj<Image>("Star1", ig, true)).Set("star2", Kit.Obj<Image>("Star2", ig, true))
-            .Set("star3", Kit.Obj<Image>("Star3", ig, true)).Set("activeColor", Color.yellow).Set("passiveColor", passive)
+            .Set("star1", Kit.Obj<Image>("StarIcon1", ig, true)).Set("star2", Kit.Obj<Image>("StarIcon2", ig, true))
+            .Set("star3", Kit.Obj<Image>("StarIcon3", ig, true)).Set("activeColor", Color.yellow).Set("passiveColor", passive)
             .Set("pauseMenu", pause).Set("inGameMenu", inGame).Set("progressMenu", loading);
         game.AddComponent<UIPauseIfAppClose>().Set("inPauseObj", pause).Set("inGameObj", inGame);
         pause.AddComponent<UIPauseMenu>()

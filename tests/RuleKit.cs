@@ -2,6 +2,7 @@
 // class again as a new launch of the player would.
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 
 static class RuleKit
 {
@@ -25,6 +26,16 @@ static class RuleKit
     {
         foreach (var f in type.GetFields(Statics | BindingFlags.DeclaredOnly))
             if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        type.TypeInitializer?.Invoke(null, null);
+        if (type.TypeInitializer != null) RunInitializer(type);
+    }
+
+    /// <summary>Runs a type's static initializer again (reflection's Invoke no longer does on .NET 10).</summary>
+    public static void RunInitializer(Type type)
+    {
+        var run = new DynamicMethod("cctor", null, Type.EmptyTypes, type.Module, true);
+        var il = run.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)run.CreateDelegate(typeof(Action)))();
     }
 }

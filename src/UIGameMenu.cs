@@ -46,8 +46,10 @@ public class UIGameMenu : MonoBehaviour
         LevelStatistic.Update += UpdateValue;
         LevelStatistic.ResetAll += HandleResetAll;
         GameController.ActionPause += Pause;
-        // Shows the pause state of the moment, since a pause raised while this menu was closed went unheard.
-        Pause(Time.timeScale == 0);
+        // A pause raised or lifted while this menu was closed went unheard: the overlay is brought in
+        // step with it.
+        if (pauseMenu != null && pauseMenu.activeSelf != (Time.timeScale == 0))
+            Pause(Time.timeScale == 0);
 
         if (reloadButton != null)
         {

@@ -2,6 +2,7 @@
 // launch. Tests run one at a time, since the engine, like Unity, is one per process.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -39,9 +40,12 @@ public abstract class GameTest : IDisposable
             if (!t.ContainsGenericParameters)
                 foreach (var f in t.GetFields(all))
                     if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        foreach (var t in types)
-            if (!t.ContainsGenericParameters) t.TypeInitializer?.Invoke(null, null);
+        // Base types first: a derived type's initializer may use its base's statics, as lazy initialisation allows.
+        foreach (var t in types.OrderBy(Depth))
+            if (!t.ContainsGenericParameters && t.TypeInitializer != null) RuleKit.RunInitializer(t);
     }
+
+    static int Depth(Type t) { int d = 0; for (; t.BaseType != null; t = t.BaseType) d++; return d; }
 
     /// <summary>The player starts: scene 0 loads and runs its first frames.</summary>
     protected static void Start()

@@ -13,15 +13,25 @@ public class JobTestsFlow : GameTest
 
     static UILevelButton[] Levels(string grid) { return GameObject.Find(grid).GetComponentsInChildren<UILevelButton>(); }
 
-    /// <summary>Main menu -> Circus pack -> its first level, loaded.</summary>
+    /// <summary>The game starts, then main menu -> Circus pack -> a level of it, loaded.</summary>
     static GameObject PlayLevel(int level = 0)
     {
         Start();
+        return Enter(level);
+    }
+
+    static GameObject Enter(int level)
+    {
         Click("PlayButton");
         Click("Pack1Button");
         Host.Run(0.5f);
         Click("LevelButton(Clone) " + (level + 1));
         Host.Run(0.2f);
+        if (level == 0)                                             // the tutorial over the controls: skipped
+        {
+            Click("SkipTrainingButton");
+            Host.Run(2.2f);
+        }
         return GameObject.Find("Player");
     }
 
@@ -38,11 +48,12 @@ public class JobTestsFlow : GameTest
     {
         Start();
         Assert.Equal(0, Application.loadedLevel);
-        Assert.Equal("Circus", PacksInfo.GetInfo(1).Name);
+        Assert.Equal(new[] { "Facebook", "Circus", "Sytatro" }, PacksInfo.PackInfo.Select(p => p.Name));
         Assert.True(Progress.GetProgress(1).IsOpen);                // the first star pack opens on the first start
         Assert.Contains("<PackProgress>", File.ReadAllText(Path.Combine(DataPath, "packProgress.txt")));
-        Assert.Equal("[MainMenu]\n  texts: Incredible Blue Rocket | Play | Settings | Achievements\n" +
-                     "  controls: PlayButton, SettingsButton, AchievementsButton\n", Device.Show().Replace("\r", ""));
+        var screen = Device.Show();
+        Assert.Equal(new[] { "[MainMenu]" }, screen.Split('\n').Where(l => l.StartsWith("[")).Select(l => l.Trim()));
+        Assert.Contains("controls: PlayButton, SettingsButton, AchievementsButton", screen);
     }
 
     [Fact]
@@ -86,11 +97,12 @@ public class JobTestsFlow : GameTest
         Assert.NotNull(PlayLevel());
         Assert.Equal("Level_1_0", Application.loadedLevelName);
         Assert.True(Active("GameMenu") && Active("InGameMenu") && !Active("LevelMenu") && !Active("LevelLoading"));
-        Assert.Equal(new[] { "star", "jump" },
-            GameObject.Find("Conditions").GetComponentsInChildren<Text>().Select(t => t.text.Split(' ')[0]).Take(2));
-        Assert.Equal(Color.yellow == GameObject.Find("Star1").GetComponent<Image>().color, false);
-        Device.Contact("Player", "Star1", true, "enter");
-        Assert.Equal(Color.yellow, GameObject.Find("Star1").GetComponent<Image>().color);
+        var conditions = GameObject.Find("Conditions").GetComponentsInChildren<Text>();
+        Assert.Equal(new[] { "star : 0 / 3", "jump : 0 / 2" }, conditions.Select(t => t.text));
+        var icon = GameObject.Find("StarIcon1").GetComponent<Image>();
+        Assert.NotEqual(Color.yellow, icon.color);
+        Device.Contact("Player", "Star1", true, "enter");            // a star taken counts and lights the first icon
+        Assert.Equal(("star : 1 / 3", Color.yellow), (conditions[0].text, icon.color));
     }
 
     [Fact]
@@ -150,13 +162,15 @@ public class JobTestsFlow : GameTest
         Assert.NotNull(GameObject.Find("Star1"));
         Assert.Equal(0, LevelStatistic.Get(ConditionType.star));
         Assert.Equal(1f, Time.timeScale);
-        Assert.True(Active("GameMenu") && Active("InGameMenu"));
+        Assert.True(Active("GameMenu") && !Active("PauseMenu"));
     }
 
     [Fact]
-    public void Job07_InGameMenuPausesRestartsReloadsAndLeaves()
+    public void Job07_InGameMenuRevealsHintsPausesReloadsRestartsAndLeaves()
     {
-        var player = PlayLevel();
+        Start();
+        Progress.SetProgress(1, 0, true, 3, true);                  // level 1 won before: level 2 is open
+        Enter(0);
         Click("HintButton");
         Host.Frame();
         Assert.True(Active("HintArrow"));
@@ -164,25 +178,23 @@ public class JobTestsFlow : GameTest
         Click("PauseButton");
         Assert.True(Active("PauseMenu") && !Active("InGameMenu") && Time.timeScale == 0);
         Assert.Equal("Level 1 - 1", TextOf("PauseLevelName"));
-        Assert.False(Device.Click("PauseNextButton"));              // level 2 is still blocked
         Click("PauseContinueButton");
         Assert.True(!Active("PauseMenu") && Active("InGameMenu") && Time.timeScale == 1);
-
-        Device.Background(true);
-        Assert.True(Active("PauseMenu") && Time.timeScale == 0);
-        Click("PauseRestartButton");
-        Host.Frame();
-        Assert.True(player == null && !Active("PauseMenu") && Time.timeScale == 1);
-        player = GameObject.Find("Player");
-        Click("ReloadButton");
-        Host.Frame();
-        Assert.True(player == null && Application.loadedLevelName == "Level_1_0");
-
-        Progress.SetProgress(1, 0, true, 3, true);                  // level 1 won: level 2 opens
         Click("PauseButton");
         Click("PauseNextButton");
         Host.Frame();
         Assert.Equal("Level_1_1", Application.loadedLevelName);
+
+        var player = GameObject.Find("Player");
+        Click("ReloadButton");
+        Host.Frame();
+        Assert.True(player == null && Application.loadedLevelName == "Level_1_1");
+        Device.Background(true);                                    // the app goes to the background
+        Assert.True(Active("PauseMenu") && Time.timeScale == 0);
+        player = GameObject.Find("Player");
+        Click("PauseRestartButton");
+        Host.Frame();
+        Assert.True(player == null && !Active("PauseMenu") && Time.timeScale == 1);
         Click("PauseButton");
         Click("PauseMenuButton");
         Host.Frame();

@@ -25,13 +25,15 @@ public class ProgressTests : GameTest
     {
         Start();
         Assert.False(Progress.GetProgress(2).IsOpen);   // Sytatro: one medal needed
+        PacksInfo.GetInfo(0).MinStarCount = 1;
         var medals = new List<int>();
         Progress.ActionMedalCount += medals.Add;
-        Progress.SetProgress(1, 0, true, 3, true);
-        Progress.SetProgress(1, 0, true, 3, true);
+        Progress.SetProgress(1, 0, true, 0, true);      // a medal with no star (a level asking none)
+        Progress.SetProgress(1, 0, true, 0, true);
         Assert.Equal(new[] { 1 }, medals);
         Assert.True(Progress.GetProgress(2).IsOpen);
         Assert.Equal(ModeState.Opened, Progress.GetProgress(2, 0, true).State);
+        Assert.False(Progress.GetProgress(0).IsOpen);   // medals do not open a star pack
     }
 
     [Fact]
@@ -61,7 +63,8 @@ public class ProgressTests : GameTest
         Assert.Equal(FBState.NotLogin, FacebookManager.State);
         Assert.False(Progress.GetProgress(0).IsOpen);
         FacebookManager.Login();
-        Host.Run(0.2f);
+        Host.Frame();                                   // logged in; the profile comes a frame later
+        Assert.Equal(FBState.Login, FacebookManager.State);
         Assert.True(Progress.GetProgress(0).IsOpen);
         Assert.Equal(ModeState.Opened, Progress.GetProgress(0, 0, true).State);
     }

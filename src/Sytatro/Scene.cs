@@ -169,7 +169,7 @@ namespace Sytatro
 		    }
 
             // The camera tracks the barrel pivot while aiming a cannon, otherwise the player. It
-            // only does so while zoom-roll is in its Position state.
+            // only does so while no zoom-roll gesture is under way.
             if (CameraFollowPlayer && (GameCamera.Instance.ZoomRollState == ZoomRollStates.None))
             {
                 if (flyingArrowAiming)

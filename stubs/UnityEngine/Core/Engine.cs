@@ -394,6 +394,7 @@ namespace UnityEngine
             Engine.Reset();
             Time.now = Time.fixedNow = Time.unscaled = Time.levelStart = 0; Time.delta = 0; Time.timeScale = 1; Time.frame = 0;
             Input.Clear();
+            Physics2D.gravity = new Vector2(0f, -9.81f);
             PlayerPrefs.Reload();
         }
     }

@@ -230,10 +230,11 @@ public class Inventory : MonoBehaviour
         int timeToNewLife = SettingInfo.i.lifeRegenerateTime -
                             ((int)timeDelta.TotalSeconds % SettingInfo.i.lifeRegenerateTime);
 
-        AddLifes(addLife);
         // The stamp moves forward by whole periods only, so the leftover 300 seconds still count
-        // toward the next life.
+        // toward the next life. It moves before the lives are added, so a cap reached here leaves
+        // the stamp that StopTimer sets.
         LastLifeUpdateTime = LastLifeUpdateTime.AddSeconds(addLife * SettingInfo.i.lifeRegenerateTime);
+        AddLifes(addLife);
 
         // The per-second tick is subscribed only while lives are below the cap. Subscribing twice
         // would count every second twice.

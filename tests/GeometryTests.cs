@@ -40,10 +40,25 @@ public class GeometryTests : GameTest
     }
 
     [Fact]
-    public void SplittingKeepsTheAreaInConvexPiecesHoldingTheirCentres()
+    public void TheCutCrossesTheLongestDiagonalThroughTheCentre()
     {
-        var pieces = new List<object> { WorldBox() };
-        Assert.Equal(2f, Get<float>(pieces[0], "Area"), 4);
+        var box = WorldBox();
+        var corners = Points(box);
+        var halves = Array.CreateInstance(Poly, 2);
+        Call(box, "Split", halves);
+        var cut = Points(halves.GetValue(0)).Intersect(Points(halves.GetValue(1))).ToArray();
+        Assert.Equal(2, cut.Length);
+        Assert.Equal(0f, Vector2.Dot(cut[1] - cut[0], corners[2] - corners[0]), 3);
+        Assert.Equal(0f, (Get<Vector2>(box, "Center") - (cut[0] + cut[1]) / 2).magnitude, 4);
+    }
+
+    [Theory]
+    [InlineData(false)]     // a square: the first cut runs through two corners
+    [InlineData(true)]      // a 2 x 1 box turned and moved to world space
+    public void SplittingKeepsTheAreaInConvexPiecesHoldingTheirCentres(bool world)
+    {
+        var pieces = new List<object> { world ? WorldBox() : Call(null, "Box", Vector2.one) };
+        float area = Get<float>(pieces[0], "Area");
         var halves = Array.CreateInstance(Poly, 2);
         while (pieces.Count < 6)
         {
@@ -53,13 +68,13 @@ public class GeometryTests : GameTest
             Assert.Equal(before, Points(largest));
             pieces.Remove(largest);
             pieces.AddRange(halves.Cast<object>());
-            Assert.All(halves.Cast<object>(), h => Assert.True(Get<float>(h, "Area") > 0.1f * Get<float>(largest, "Area")));
         }
-        Assert.Equal(2f, pieces.Sum(p => Get<float>(p, "Area")), 3);
+        Assert.Equal(area, pieces.Sum(p => Get<float>(p, "Area")), 4);
         foreach (var piece in pieces)
         {
             var pts = Points(piece);
             var c = Get<Vector2>(piece, "Center");
+            Assert.True(Get<float>(piece, "Area") > area / 20);
             var turns = pts.Select((p, i) => Cross(p, pts[(i + 1) % pts.Length], pts[(i + 2) % pts.Length])).ToArray();
             Assert.True(turns.All(x => x >= -1e-4f) || turns.All(x => x <= 1e-4f), "a piece is not convex");
             var sides = pts.Select((p, i) => Math.Sign(Cross(p, pts[(i + 1) % pts.Length], c))).Distinct().ToArray();

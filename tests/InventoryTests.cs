@@ -1,5 +1,5 @@
-// Inventory: lives come back with time (offline at launch, then by game seconds), stop at the cap, and are kept in
-// PlayerPrefs with the time of the last life; coins and boosts never go below zero.
+// Inventory: losing a life from full starts the life clock, game seconds bring the life back and the cap stops the
+// clock (offline regeneration at launch is JobTests 21); coins and boosts never go below zero.
 using System;
 using UnityEngine;
 using Xunit;
@@ -22,42 +22,30 @@ public class InventoryTests : GameTest
     static DateTime SavedTime { get { return DateTime.Parse(PlayerPrefs.GetString(Inventory.prefLastLifeUpdateTime)); } }
 
     [Fact]
-    public void TimeAwayGivesWholeLivesAndTheRestCountsTowardTheNext()
-    {
-        Launch(2, 400);                                 // 180 s a life
-        Assert.Equal(4, Inventory.Life);
-        Assert.Equal(4, PlayerPrefs.GetInt(Inventory.prefLife));
-        Assert.Equal(140, Inventory.SecondToNextLifeRegenerate);
-        Assert.InRange((DateTime.Now.AddSeconds(-40) - SavedTime).TotalSeconds, -2, 2);
-    }
-
-    [Fact]
-    public void GameSecondsBringTheNextLifeAndStopAtTheCap()
-    {
-        Launch(4, 0);
-        GameSeconds(179);
-        Assert.Equal(4, Inventory.Life);
-        GameSeconds(2);
-        Assert.Equal(5, Inventory.Life);
-        Assert.Equal(5, PlayerPrefs.GetInt(Inventory.prefLife));
-        int left = Inventory.SecondToNextLifeRegenerate;
-        GameSeconds(200);
-        Assert.Equal(left, Inventory.SecondToNextLifeRegenerate);
-        Assert.Equal(5, Inventory.Life);
-    }
-
-    [Fact]
-    public void LosingALifeWhenFullStartsTheClock()
+    public void LosingALifeWhenFullStartsTheClockAndTheCapStopsIt()
     {
         Launch(5, 1000);
-        Assert.Equal(5, Inventory.Life);
         GameSeconds(10);
+        Assert.Equal(5, Inventory.Life);
         Inventory.RemoveLifes(1);
         Assert.Equal(4, PlayerPrefs.GetInt(Inventory.prefLife));
         Assert.Equal(180, Inventory.SecondToNextLifeRegenerate);
         Assert.InRange((DateTime.Now - SavedTime).TotalSeconds, -2, 2);
-        GameSeconds(181);
+        GameSeconds(179);
+        Assert.Equal(4, Inventory.Life);
+        GameSeconds(2);
         Assert.Equal(5, Inventory.Life);
+        int left = Inventory.SecondToNextLifeRegenerate;
+        GameSeconds(200);
+        Assert.Equal(left, Inventory.SecondToNextLifeRegenerate);
+    }
+
+    [Fact]
+    public void TimeAwayThatFillsTheLivesLeavesTheClockStoppedAtNow()
+    {
+        Launch(3, 400);
+        Assert.Equal(5, Inventory.Life);
+        Assert.InRange((DateTime.Now - SavedTime).TotalSeconds, -2, 2);
     }
 
     [Fact]

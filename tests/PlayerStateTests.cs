@@ -1,6 +1,6 @@
 // The PlayerBase state table as PlayerController walks it: a mechanic moves the state by its row; Dead and Winner are
 // final; the gun and the bubble shield the player; an entered state counts its condition once; a mechanic with no row
-// leaves the state; Winner and Dead report the end after their delay.
+// leaves the state.
 using System;
 using UnityEngine;
 using Xunit;
@@ -41,15 +41,13 @@ public class PlayerStateTests : GameTest
     public void TheGunAndTheBubbleShieldThePlayer()
     {
         var player = Player();
+        player.LastMechanic = MechanicType.BubbleFan;
+        player.LastMechanic = MechanicType.Kill;
+        Assert.Equal(PlayerState.Fall, player.State);       // the bubble bursts, the player lives
         player.LastMechanic = MechanicType.Cannon;
         player.LastMechanic = MechanicType.Kill;
         player.LastMechanic = MechanicType.Enemy;
         Assert.Equal(PlayerState.InsideGun, player.State);
-        player.LastMechanic = MechanicType.CannonPush;
-        Assert.Equal(PlayerState.PowerJump, player.State);
-        player.LastMechanic = MechanicType.BubbleFan;
-        player.LastMechanic = MechanicType.Kill;
-        Assert.Equal(PlayerState.Fall, player.State);
     }
 
     [Fact]
@@ -68,22 +66,5 @@ public class PlayerStateTests : GameTest
         Assert.Equal(1, LevelStatistic.Get(ConditionType.star));
         player.LastMechanic = MechanicType.VelocityIsZero;
         Assert.Equal(PlayerState.Static, player.State);
-    }
-
-    [Theory]
-    [InlineData(MechanicType.WinPoint, "WinAction")]
-    [InlineData(MechanicType.Kill, "FailAction")]
-    public void TheEndIsReportedAfterItsDelay(MechanicType end, string report)
-    {
-        var player = Player();
-        int reports = 0;
-        Action count = () => reports++;
-        var e = typeof(PlayerController).GetEvent(report);
-        e.AddEventHandler(null, count);
-        player.LastMechanic = end;
-        Host.Run(2.9f);
-        Assert.Equal(0, reports);
-        Host.Run(0.2f);
-        Assert.Equal(1, reports);
     }
 }

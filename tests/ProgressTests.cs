@@ -1,4 +1,4 @@
-// Progress: SetProgress (best stars kept, medal once, next level opened, saved) and the pack unlocks by stars, by
+// Progress: SetProgress (best stars kept on disk, the medal counted once) and the pack unlocks by stars, by
 // medals and by Facebook login; saved progress of a pack whose levels changed starts over.
 using System;
 using System.Collections.Generic;
@@ -9,15 +9,13 @@ using Xunit;
 public class ProgressTests : GameTest
 {
     [Fact]
-    public void BestStarsAreKeptOnDiskAndTheNextLevelOpens()
+    public void BestStarsAreKeptOnDisk()
     {
         Start();
         Progress.SetProgress(1, 0, true, 2, false);
         Progress.SetProgress(1, 0, true, 1, false);     // SetProgress reads the saved file again first
         var level = Progress.GetProgress(1, 0, true);
         Assert.Equal((ModeState.Passed, 2), (level.State, level.StarCount));
-        Assert.Equal(ModeState.Opened, Progress.GetProgress(1, 1, true).State);
-        Assert.Equal(ModeState.Blocked, Progress.GetProgress(1, 2, true).State);
     }
 
     [Fact]

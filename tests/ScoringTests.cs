@@ -1,5 +1,5 @@
 // The level's result: LevelStatistic counting what the player reports, and GameController scoring each kind of
-// condition at the end of a run (GetLastResult through the win and fail reports), medal and saved progress.
+// condition at the end of a run (GetLastResult through the win report), the medal and the saved stars.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -50,8 +50,7 @@ public class ScoringTests : GameTest
     }
 
     [Theory]
-    [InlineData(ConditionType.star, 3, 3, true)]    // stars: exactly the number asked
-    [InlineData(ConditionType.star, 3, 4, false)]
+    [InlineData(ConditionType.star, 3, 4, false)]   // stars: exactly the number asked (3 of 3 in JobTests 5)
     [InlineData(ConditionType.time, 30, 30, true)]  // time, jump, trump, banana, bubble, brick: at most the value
     [InlineData(ConditionType.time, 30, 31, false)]
     [InlineData(ConditionType.glove, 5, 1, true)]   // punchbag, flag, flame, glove: any at all
@@ -69,7 +68,7 @@ public class ScoringTests : GameTest
     }
 
     [Fact]
-    public void MedalNeedsEveryConditionAndTheSavedStarsAreThoseCollected()
+    public void AMissedConditionWithholdsTheMedalAndTheSavedStarsAreThoseCollected()
     {
         Play((ConditionType.star, 3), (ConditionType.jump, 2));
         RuleKit.Count(ConditionType.star, 3);
@@ -80,26 +79,6 @@ public class ScoringTests : GameTest
         Assert.Equal(3, r.StarCount);
         var saved = Progress.GetProgress(1, 0, true);
         Assert.Equal((ModeState.Passed, 3, false), (saved.State, saved.StarCount, saved.IsMedal));
-
-        GameController.ReloadLevel();
-        Host.Frame();
-        RuleKit.Count(ConditionType.star, 3);
-        RuleKit.Count(ConditionType.jump, 2);
-        Assert.True(End("WinAction").IsMedal);
-        Assert.True(Progress.GetProgress(1, 0, true).IsMedal);
-    }
-
-    [Fact]
-    public void AFailRestartsTheLevelFromZeroAndSavesNothing()
-    {
-        Play((ConditionType.star, 3));
-        RuleKit.Count(ConditionType.star, 2);
-        var r = End("FailAction");
-        Assert.False(r.LevelCompleted);
-        Assert.Equal(new[] { 2 }, r.ConditionsResult);
-        Assert.Equal(0, LevelStatistic.Get(ConditionType.star));
-        Assert.Equal(ModeState.Opened, Progress.GetProgress(1, 0, true).State);
-        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

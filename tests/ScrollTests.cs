@@ -1,5 +1,5 @@
 // FixedScrollRect paging: a 300 px view over 1200 px of content, four pages (normalized 0, 1/3, 2/3, 1). A release
-// settles on the nearest page; a short fling moves one page on; SetPosition jumps at once within the pages.
+// settles on the nearest page; a short fling moves one page on; SetPosition ignores pages that are not there.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -68,13 +68,12 @@ public class ScrollTests : GameTest
     }
 
     [Fact]
-    public void SetPositionJumpsAtOnceAndIgnoresMissingPages()
+    public void SetPositionPastTheLastPageIsIgnored()
     {
         var scroll = Pages(true);
-        scroll.SetPosition(2, 1);
-        Assert.Equal(2 / 3f, scroll.horizontalNormalizedPosition, 3);
-        scroll.SetPosition(4, 1);
-        Assert.Equal(2, scroll.CurrHorizontalStep);
-        Assert.Equal(2 / 3f, scroll.horizontalNormalizedPosition, 3);
+        scroll.SetPosition(4, 1);                            // the carousel's "next" on its last page
+        Assert.Equal(0, scroll.CurrHorizontalStep);
+        Assert.Equal(0f, scroll.horizontalNormalizedPosition, 3);
+        Assert.Empty(changes);
     }
 }

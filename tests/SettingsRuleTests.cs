@@ -27,7 +27,7 @@ public class SettingsRuleTests : GameTest
     {
         Assert.False(File.Exists(ProfileFile(2)));
         var two = SettingInfo.Get(2);
-        Assert.True(File.Exists(ProfileFile(2)));
+        Assert.Contains("<lifeRegenerateTime>180</lifeRegenerateTime>", File.ReadAllText(ProfileFile(2)));
         Assert.Null(two.name);
         Assert.Equal(180, two.lifeRegenerateTime);
         two.gravity = 4.5f;

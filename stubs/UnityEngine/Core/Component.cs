@@ -68,7 +68,7 @@ namespace UnityEngine
                 if (isEnabled == value) return;
                 isEnabled = value;
                 if (go != null && go.activeInHierarchy && awoken)
-                    Engine.Send(this, value ? "OnEnable" : "OnDisable", null, false);
+                    Engine.Send(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
 

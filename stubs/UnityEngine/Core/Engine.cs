@@ -36,7 +36,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message on one component; false when it has no such method.</summary>
-        internal static bool Send(Component c, string name, object[] args, bool withArgFallback)
+        internal static bool Send(Component c, string name, object[] args)
         {
             var m = FindMethod(c.GetType(), name, args == null ? 0 : args.Length);
             if (m == null) return false;
@@ -60,8 +60,8 @@ namespace UnityEngine
         {
             if (c.destroyed || c.awoken) return;
             c.awoken = true;
-            if (c is MonoBehaviour) Send(c, "Awake", null, false);
-            if (c is Behaviour b && b.isEnabled && !c.destroyed && c.gameObject.activeInHierarchy) Send(c, "OnEnable", null, false);
+            if (c is MonoBehaviour) Send(c, "Awake", null);
+            if (c is Behaviour b && b.isEnabled && !c.destroyed && c.gameObject.activeInHierarchy) Send(c, "OnEnable", null);
         }
 
         internal static void ComponentAdded(Component c)
@@ -81,11 +81,11 @@ namespace UnityEngine
                     if (active)
                     {
                         if (!c.awoken) Wake(c);
-                        else if (c is Behaviour b && b.isEnabled) Send(c, "OnEnable", null, false);
+                        else if (c is Behaviour b && b.isEnabled) Send(c, "OnEnable", null);
                     }
                     else if (c.awoken)
                     {
-                        if (c is Behaviour b && b.isEnabled) Send(c, "OnDisable", null, false);
+                        if (c is Behaviour b && b.isEnabled) Send(c, "OnDisable", null);
                         if (c is MonoBehaviour mb) StopCoroutines(mb, x => true);
                     }
                 }
@@ -167,7 +167,7 @@ namespace UnityEngine
                 {
                     foreach (var c in t.gameObject.components.ToArray())
                     {
-                        if (c.awoken && c is MonoBehaviour) Send(c, "OnDestroy", null, false);
+                        if (c.awoken && c is MonoBehaviour) Send(c, "OnDestroy", null);
                         if (c is MonoBehaviour mb) { StopCoroutines(mb, x => true); Invokes.RemoveAll(i => i.owner == (object)mb); }
                         c.destroyed = true;
                     }
@@ -178,8 +178,8 @@ namespace UnityEngine
             }
             else if (obj is Component c && !(obj is Transform))
             {
-                if (c.awoken && c is Behaviour b && b.isEnabled && c.gameObject.activeInHierarchy) Send(c, "OnDisable", null, false);
-                if (c.awoken && c is MonoBehaviour) Send(c, "OnDestroy", null, false);
+                if (c.awoken && c is Behaviour b && b.isEnabled && c.gameObject.activeInHierarchy) Send(c, "OnDisable", null);
+                if (c.awoken && c is MonoBehaviour) Send(c, "OnDestroy", null);
                 if (c is MonoBehaviour mb) { StopCoroutines(mb, x => true); Invokes.RemoveAll(i => i.owner == (object)mb); }
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
@@ -195,13 +195,13 @@ namespace UnityEngine
         internal static void Broadcast(string message, params object[] args)
         {
             foreach (var mb in Live())
-                if (!mb.destroyed && mb.gameObject.activeInHierarchy && mb.isEnabled) Send(mb, message, args, false);
+                if (!mb.destroyed && mb.gameObject.activeInHierarchy && mb.isEnabled) Send(mb, message, args);
         }
 
         static void BroadcastAll(string message, object[] args)
         {
             foreach (var mb in Live())
-                if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, message, args, false);
+                if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, message, args);
         }
 
         internal static void Frame(float dt)
@@ -215,7 +215,7 @@ namespace UnityEngine
                 if (!mb.started && !mb.destroyed && mb.isEnabled && mb.gameObject.activeInHierarchy)
                 {
                     mb.started = true;
-                    Send(mb, "Start", null, false);
+                    Send(mb, "Start", null);
                 }
             while (Time.timeScale > 0 && Time.fixedNow + Time.fixedDeltaTime <= Time.now)
             {
@@ -226,12 +226,11 @@ namespace UnityEngine
                 ResumeCoroutines(w => w is WaitForFixedUpdate);
             }
             Broadcast("Update");
-            Input.FrameUpdated();
             ResumeCoroutines(w => w == null || w is WaitForSeconds || (w is Coroutine c && c.done) || !(w is YieldInstruction));
             foreach (var inv in Invokes.Where(i => i.at <= Time.now).ToArray())
             {
                 if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 0.0001f); else Invokes.Remove(inv);
-                if (!inv.owner.destroyed) Send(inv.owner, inv.method, null, false);
+                if (!inv.owner.destroyed) Send(inv.owner, inv.method, null);
             }
             Broadcast("LateUpdate");
             ResumeCoroutines(w => w is WaitForEndOfFrame);

@@ -101,7 +101,7 @@ namespace UnityEngine
             bool received = false;
             if (activeInHierarchy)
                 foreach (var c in components.OfType<MonoBehaviour>().ToArray())
-                    received |= Engine.Send(c, methodName, value == null ? new object[0] : new[] { value }, true);
+                    received |= Engine.Send(c, methodName, value == null ? new object[0] : new[] { value });
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }

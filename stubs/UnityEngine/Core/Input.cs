@@ -60,8 +60,6 @@ namespace UnityEngine
             current[i] = t0;
         }
 
-        internal static void FrameUpdated() { }
-
         internal static void FrameEnded()
         {
             current.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);

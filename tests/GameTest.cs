@@ -3,7 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -35,11 +34,8 @@ public abstract class GameTest : IDisposable
                 if (!t.ContainsGenericParameters) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
             initialised = true;
         }
-        const BindingFlags all = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         foreach (var t in types)
-            if (!t.ContainsGenericParameters)
-                foreach (var f in t.GetFields(all))
-                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (!t.ContainsGenericParameters) RuleKit.ClearStatics(t);
         // Base types first: a derived type's initializer may use its base's statics, as lazy initialisation allows.
         foreach (var t in types.OrderBy(Depth))
             if (!t.ContainsGenericParameters && t.TypeInitializer != null) RuleKit.RunInitializer(t);

@@ -24,9 +24,15 @@ static class RuleKit
     /// <summary>The static state of a class as a new launch has it (its initializer run again).</summary>
     public static void Relaunch(Type type)
     {
+        ClearStatics(type);
+        if (type.TypeInitializer != null) RunInitializer(type);
+    }
+
+    /// <summary>Sets every static field of a type (but constants and read-only ones) to its default.</summary>
+    public static void ClearStatics(Type type)
+    {
         foreach (var f in type.GetFields(Statics | BindingFlags.DeclaredOnly))
             if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-        if (type.TypeInitializer != null) RunInitializer(type);
     }
 
     /// <summary>Runs a type's static initializer again (reflection's Invoke no longer does on .NET 10).</summary>

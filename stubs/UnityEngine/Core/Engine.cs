@@ -198,7 +198,8 @@ namespace UnityEngine
                 if (!mb.destroyed && mb.gameObject.activeInHierarchy && mb.isEnabled) Send(mb, message, args);
         }
 
-        static void BroadcastAll(string message, object[] args)
+        /// <summary>Sends a message to every behaviour of the active objects, enabled or not.</summary>
+        internal static void SendToAll(string message, object[] args)
         {
             foreach (var mb in Live())
                 if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, message, args);
@@ -242,8 +243,6 @@ namespace UnityEngine
             Input.FrameEnded();
             if (pendingLevel != null) { var level = pendingLevel; pendingLevel = null; Application.LoadNow(level); }
         }
-
-        internal static void SendToAll(string message, object[] args) { BroadcastAll(message, args); }
 
         // ---- Instantiate ----
 

@@ -1,16 +1,15 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// The events are private and not serialized, so they stay null unless this class assigns them; the
-/// checks skip null events.
-/// </summary>
 public class ColliderDetect : MechanicBase
 {
+    [SerializeField]
     private UnityEngine.Events.UnityEvent OnCollisionEnterEvent;
 
+    [SerializeField]
     private UnityEngine.Events.UnityEvent OnCollisionStayEvent;
 
+    [SerializeField]
     private UnityEngine.Events.UnityEvent OnCollisionExitEvent;
 
     void OnCollisionEnter2D(Collision2D other)

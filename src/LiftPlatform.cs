@@ -30,6 +30,25 @@ public class LiftPlatform : ToggledObjectBase
         }
     }
 
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        PlayerController.StateAction += HandleState;
+    }
+
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        PlayerController.StateAction -= HandleState;
+    }
+
+    void HandleState(PlayerState prev, PlayerState curr)
+    {
+        if (curr == PlayerState.Jump || curr == PlayerState.PowerJump) {
+            Detach();
+        }
+    }
+
     void Detach()
     {
         playerRigidbody2D = null;

@@ -8,7 +8,7 @@ public class ShowInTime : MonoBehaviour
 
 	/// <summary>
 	/// Each resume restarts the show. The running coroutine is stopped first, so only one timer
-	/// hides the object.
+	/// hides the children; this object stays active to hear the next resume.
 	/// </summary>
 	private void OnApplicationPause (bool pauseStatus) 
 	{
@@ -21,8 +21,8 @@ public class ShowInTime : MonoBehaviour
 
 	private IEnumerator ShowAndHide()
 	{
-		gameObject.SetActive (true);
+		foreach (Transform child in transform) child.gameObject.SetActive (true);
 		yield return new WaitForSeconds (time);
-		gameObject.SetActive (false);
+		foreach (Transform child in transform) child.gameObject.SetActive (false);
 	}
 }

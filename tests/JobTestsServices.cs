@@ -336,7 +336,8 @@ public class JobTestsServices : GameTest, IDisposable
         swap.Set("fromObj", from).Set("toObj", to).Set("time", 0.6f);
         var fps = Kit.Text("Fps", menu);
         fps.gameObject.AddComponent<UIfps>().Set("fpsText", fps);
-        var tip = Kit.Obj<ShowInTime>("ResumeTip", menu, true).Set("time", 0.6f);
+        var tip = Kit.Obj("TipText", Kit.Obj<ShowInTime>("ResumeTip", menu, true).Set("time", 0.6f).transform, true);
+        tip.SetActive(false);
         var auto = Kit.Obj<AutoMovingScroll>("AutoScroll", menu, true);
         ((RectTransform)auto.transform).sizeDelta = new Vector2(100, 100);
         auto.content = (RectTransform)Kit.Obj("AutoContent", auto.transform, true).transform;
@@ -353,11 +354,15 @@ public class JobTestsServices : GameTest, IDisposable
         Device.Background(true);
         Device.Background(false);
         Host.Run(0.3f);
-        Assert.True(tip.gameObject.activeSelf);
+        Assert.True(tip.activeSelf);
         Host.Run(0.6f);
         Assert.Equal((false, true), (from.activeSelf, to.activeSelf));
-        Assert.False(tip.gameObject.activeSelf);
+        Assert.False(tip.activeSelf);
         Assert.True(fade == null);                               // one pass, then gone
+        Device.Background(true);                                 // each resume shows the tip again
+        Device.Background(false);
+        Host.Run(0.3f);
+        Assert.True(tip.activeSelf);
     }
 
     [Fact]

@@ -350,6 +350,8 @@ namespace Sytatro
 			{
 				IsSticked = true;
 				CurrentSticker = sticker;
+				Body.velocity = Vector2.zero;
+				Body.gravityScale = 0f;
 			}
 		}
 
@@ -380,6 +382,8 @@ namespace Sytatro
 
 		internal void ResetSticker(bool resetGravity)
 		{
+			if (resetGravity && IsSticked)
+				Body.gravityScale = 1f;
 			CurrentSticker = null;
 			IsSticked = false;
 		}

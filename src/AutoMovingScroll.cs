@@ -61,9 +61,9 @@ public class AutoMovingScroll : ScrollRect
 			verticalNormalizedPosition = verticalParameters.startPosition;
 			while (true) {
 				verticalNormalizedPosition = Mathf.Clamp (verticalNormalizedPosition + verticalParameters.step, 0f, 1f);
-				// Exact float equality: the loop ends only if clamping or stepping lands on
-				// finishPosition exactly, such as 1 with a positive step.
-				if (verticalNormalizedPosition == verticalParameters.finishPosition) {
+				// Stops at finishPosition once a step reaches or passes it, in either direction.
+				if ((verticalNormalizedPosition - verticalParameters.finishPosition) * verticalParameters.step >= 0f) {
+					verticalNormalizedPosition = verticalParameters.finishPosition;
 					break;
 				}
 				yield return new WaitForSeconds (verticalParameters.time);
@@ -77,7 +77,8 @@ public class AutoMovingScroll : ScrollRect
 			horizontalNormalizedPosition = horizontalParameters.startPosition;
 			while (true) {
 				horizontalNormalizedPosition = Mathf.Clamp (horizontalNormalizedPosition + horizontalParameters.step, 0f, 1f);
-				if (horizontalNormalizedPosition == horizontalParameters.finishPosition) {
+				if ((horizontalNormalizedPosition - horizontalParameters.finishPosition) * horizontalParameters.step >= 0f) {
+					horizontalNormalizedPosition = horizontalParameters.finishPosition;
 					break;
 				}
 				yield return new WaitForSeconds (horizontalParameters.time);

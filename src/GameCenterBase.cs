@@ -113,9 +113,9 @@ public class GameCenterBase {
         });
 
         Social.LoadAchievements(LoadAchievments);
-        // Pending operations are dropped, but cached achievement percentages remain until the
-        // reload arrives.
+        // Pending operations and the cached achievement percentages are dropped with the reset.
         operations = new List<ReportOperation>();
+        achievements = new List<IAchievement>();
     }
 
     private static void DebugReportResult(IAchievement achievement, double percent, bool result) {

@@ -66,6 +66,10 @@ public class SpriteAnimatedImageBase : MonoBehaviour
 			val1 = num%2 == 0 ? new Vector2(1,0) : new Vector2(0, 1),
 			val2 = num%2 == 0 ? new Vector2(0,1) : new Vector2(1, 0);
 		Vector2 res = Vector2.Lerp(val1, val2, c);
+		// The band's two sprites: the image fading out holds sprites[num], the other the next one.
+		Sprite from = sprites[Mathf.Clamp(num, 0, sprites.Length - 1)], to = sprites[Mathf.Clamp(num + 1, 0, sprites.Length - 1)];
+		image1.sprite = num%2 == 0 ? from : to;
+		image2.sprite = num%2 == 0 ? to : from;
 		color1.a = res.x;
 		color2.a = res.y;
 		image1.color = color1;

@@ -9,6 +9,7 @@ public class UIConditionList : MonoBehaviour
 
     private void OnEnable()
     {
+        GameController.StartLevelAction += HandleStartLevel;
         if (GameController.CurrLevelInfo != null)
         {
             // Only the day-mode conditions of the current level are listed.
@@ -19,6 +20,17 @@ public class UIConditionList : MonoBehaviour
         {
             UpdateUI(null);
         }
+    }
+
+    private void OnDisable()
+    {
+        GameController.StartLevelAction -= HandleStartLevel;
+    }
+
+    // A level started (or restarted) while the list is shown: its rows are built again from zero.
+    private void HandleStartLevel(int packId, int levelId, bool isDay)
+    {
+        UpdateUI(GameController.CurrLevelInfo.DayMode.Conditions.ToArray());
     }
 
     private void UpdateUI(ConditionInfo[] infoList)

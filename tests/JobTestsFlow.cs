@@ -11,6 +11,8 @@ public class JobTestsFlow : GameTest
 {
     static string TextOf(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
+    static string[] Conditions() { return GameObject.Find("Conditions").GetComponentsInChildren<Text>().Select(t => t.text).ToArray(); }
+
     static UILevelButton[] Levels(string grid) { return GameObject.Find(grid).GetComponentsInChildren<UILevelButton>(); }
 
     /// <summary>The game starts, then main menu -> Circus pack -> a level of it, loaded.</summary>
@@ -184,11 +186,14 @@ public class JobTestsFlow : GameTest
         Click("PauseNextButton");
         Host.Frame();
         Assert.Equal("Level_1_1", Application.loadedLevelName);
+        Assert.Equal(new[] { "star : 0 / 3", "time : 0 / 60" }, Conditions());   // the new level's rows
 
         var player = GameObject.Find("Player");
+        Device.Contact("Player", "Star1", true, "enter");
         Click("ReloadButton");
         Host.Frame();
         Assert.True(player == null && Application.loadedLevelName == "Level_1_1");
+        Assert.Equal("star : 0 / 3", Conditions()[0]);               // counted again from zero
         Device.Background(true);                                    // the app goes to the background
         Assert.True(Active("PauseMenu") && Time.timeScale == 0);
         player = GameObject.Find("Player");

@@ -186,6 +186,9 @@ public class JobTestsServices : GameTest, IDisposable
         Click("SettingsButton");
         Click("ResetAchievementsButton");
         Assert.Empty(Achievements());
+        Click("SettingsBackButton");
+        PlayFirstLevel(1);                                      // earned again from zero
+        Assert.Equal(100, Achievements().Single(a => a.id == "Progress_start").percentCompleted);
     }
 
     [Fact]
@@ -319,6 +322,10 @@ public class JobTestsServices : GameTest, IDisposable
         Assert.True(Mathf.Abs(band.color.r) + Mathf.Abs(band.color.g - 1f) + Mathf.Abs(band.color.b) < 0.01f, band.color.ToString());
         Assert.Equal(0f, one.color.a, 2);
         Assert.Equal(1f, two.color.a, 2);
+        Assert.Equal("b", two.sprite.name);
+        Click("PacksRightButton");
+        Host.Run(0.5f);
+        Assert.Equal(("c", 1f), (one.sprite.name, one.color.a));    // the last picture at the end
     }
 
     [Fact]
@@ -341,16 +348,16 @@ public class JobTestsServices : GameTest, IDisposable
         var auto = Kit.Obj<AutoMovingScroll>("AutoScroll", menu, true);
         ((RectTransform)auto.transform).sizeDelta = new Vector2(100, 100);
         auto.content = (RectTransform)Kit.Obj("AutoContent", auto.transform, true).transform;
-        auto.content.sizeDelta = new Vector2(500, 100);
+        auto.content.sizeDelta = new Vector2(500, 500);
         auto.Set("horizontalParameters", new AutoMovingScroll.AutoMovingScrollRectParameters { use = true, step = 0.25f, time = 0.1f })
-            .Set("verticalParameters", new AutoMovingScroll.AutoMovingScrollRectParameters());
+            .Set("verticalParameters", new AutoMovingScroll.AutoMovingScrollRectParameters { use = true, step = 0.2f, time = 0.1f, finishPosition = 0.5f });
         Host.EndBuild();
 
         Assert.Equal((true, false), (from.activeSelf, to.activeSelf));
         Host.Run(0.5f);
         Assert.InRange(fade.GetComponent<Image>().color.a, 0.8f, 1f);   // half way: fully shown
         Assert.Equal("30", fps.text);                            // 15 frames in half a second, shown per second
-        Assert.Equal(1f, auto.horizontalNormalizedPosition, 3);
+        Assert.Equal((1f, 0.5f), (auto.horizontalNormalizedPosition, auto.verticalNormalizedPosition));   // stopped at the finish
         Device.Background(true);
         Device.Background(false);
         Host.Run(0.3f);

@@ -14,10 +14,6 @@ namespace Sytatro.Render
 
         [SerializeField]
         private Color _color = Color.white;
-        /// <summary>
-        /// Set by the setters but never read by PackedRender, which checks only the transform flag.
-        /// </summary>
-        internal bool _isChanged;
 
         public Atlas Atlas
         {
@@ -25,7 +21,7 @@ namespace Sytatro.Render
             set
             {
                 _atlas = value;
-                _isChanged = true;
+                CachedTransform.hasChanged = true;
                 PrepareSpriteInfo();
             }
         }
@@ -36,7 +32,7 @@ namespace Sytatro.Render
             set
             {
                 _spriteName = value;
-                _isChanged = true;
+                CachedTransform.hasChanged = true;
                 PrepareSpriteInfo();
             }
         }
@@ -47,7 +43,7 @@ namespace Sytatro.Render
             set
             {
                 _color = value;
-                _isChanged = true;
+                CachedTransform.hasChanged = true;
             }
         }
 

@@ -56,7 +56,7 @@ public static partial class LevelScenes
         input.transform.SetParent(playerGo.transform, false);
         Collider<CircleCollider2D>(input.gameObject, true);
         var player = playerGo.AddComponent<PlayerController>();
-        player.Set("input", input);
+        player.Set("input", input).Set("_forceMode", ForceMode2D.Force).Set("maxJumpPower", 450f);
         input.Set("player", player).Set("_spriteScale", SpriteScale.World).Set("_scale", 2f).Set("_minRadius", 0.5f).Set("_maxRadius", 2.5f);
 
         var visual = Kit.Obj<PlayerAnimator>("Visual", playerGo.transform);

@@ -30,7 +30,6 @@ public static class MenuScene
 
         var main = Page("MainMenu", true);
         var mt = main.transform;
-        Kit.Text("Title", mt, "Incredible Blue Rocket");
         main.AddComponent<UIMainMenu>()
             .Set("playButton", Btn("PlayButton", mt, "Play"))
             .Set("settingButton", Btn("SettingsButton", mt, "Settings"))
@@ -233,8 +232,9 @@ public static class MenuScene
         Child("AndroidPushNotification").AddComponent<AndroidPushNotification>();
         Child("Inventory").AddComponent<Inventory>();
 
-        // Every button of the scene plays the click.
+        // Every button of the scene plays the click, and so does the level button prefab.
         foreach (var b in root.GetComponentsInChildren<Button>(true)) b.onClick.AddPersistentListener(sounds.Click);
+        levelButton.GetComponent<Button>().onClick.AddPersistentListener(sounds.Click);
     }
 
     static Button Btn(string name, Transform parent, string label, UnityAction inspectorCall = null)

@@ -51,6 +51,8 @@ public class JobTestsFlow : GameTest
         Start();
         Assert.Equal(0, Application.loadedLevel);
         Assert.Equal(new[] { "Facebook", "Circus", "Sytatro" }, PacksInfo.PackInfo.Select(p => p.Name));
+        var counted = new[] { ConditionType.star, ConditionType.jump, ConditionType.time };   // what the game counts
+        Assert.All(PacksInfo.PackInfo.SelectMany(p => p.Levels).SelectMany(l => l.DayMode.Conditions), c => Assert.Contains(c.Type, counted));
         Assert.True(Progress.GetProgress(1).IsOpen);                // the first star pack opens on the first start
         Assert.Contains("<PackProgress>", File.ReadAllText(Path.Combine(DataPath, "packProgress.txt")));
         var screen = Device.Show();
@@ -116,7 +118,10 @@ public class JobTestsFlow : GameTest
         Device.Down(208, 144); Host.Frame();
         Device.Move(64, 72); Host.Frame();                          // pulled 2.2 units back, down-left
         Assert.True(trajectory.GetComponent<MeshRenderer>().enabled);
-        Assert.True(trajectory.GetComponent<MeshFilter>().mesh.vertexCount > 0);
+        var path = trajectory.GetComponent<MeshFilter>().mesh.vertices;   // from the player, dot by dot, four corners a dot
+        Assert.True(path.Length >= 20);
+        var fifth = path.Skip(16).Take(4).Aggregate(Vector3.zero, (sum, v) => sum + v / 4f);
+        Assert.True(fifth.x > 1f && fifth.y > 0.3f, "the path leaves up and right, as aimed: " + fifth);
         Device.Up(); Host.Frame();
         var v = player.GetComponent<Rigidbody2D>().velocity;
         Assert.True(v.x > 0 && v.y > 0, "launched against the pull: " + v);

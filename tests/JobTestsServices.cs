@@ -82,7 +82,7 @@ public class JobTestsServices : GameTest, IDisposable
         Click("FacebookButton");
         Click("RateButton");
         Click("PaidVersionButton");
-        Assert.Equal(new[] { "OpenURL: fb://profile/YOUR_FACEBOOK_PAGE_ID", "OpenURL: market://details?id=com.example.IncredibleBlueRocketLite",
+        Assert.Equal(new[] { "OpenURL: fb://profile/YOUR_FACEBOOK_PAGE_ID", "OpenURL: " + GameInfo.linkToOpenRateApp,
             "OpenURL: market://details?id=75836387047" }, log.Where(l => l.StartsWith("OpenURL")));
         Click("FacebookPageButton");
         Assert.Equal("OpenURL: fb://profile/YOUR_FACEBOOK_PAGE_ID", log.Last(l => l.StartsWith("OpenURL")));
@@ -140,7 +140,9 @@ public class JobTestsServices : GameTest, IDisposable
         Assert.Equal((0f, 1f), (effects.volume, music.volume));
 
         Click("SettingsBackButton");
+        int clicks = effects.OneShotCount;
         PlayFirstLevel(1);
+        Assert.Equal(clicks + 3, effects.OneShotCount);         // play, pack and level buttons all click
         Assert.Equal(("level_music", true), (music.clip.name, music.isPlaying));
         Win();
         Assert.Equal(("menu_music", true), (music.clip.name, music.isPlaying));
@@ -233,7 +235,7 @@ public class JobTestsServices : GameTest, IDisposable
         Assert.True(Device.Answer(MNDialogResult.YES));
         Assert.Equal("Would you mind taking a moment to rate us?", Assert.Single(NativeDialogs.Pending).Message);
         Assert.True(Device.Answer(MNDialogResult.YES));
-        Assert.True(Logged("OpenURL: market://details?id=com.example.IncredibleBlueRocketLite"));
+        Assert.True(Logged("OpenURL: " + GameInfo.linkToOpenRateApp));
 
         Launch();                                               // rated: the prompt removes itself for good
         Assert.True(Logged("RateMyApp.Destroy()"));

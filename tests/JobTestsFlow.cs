@@ -101,12 +101,11 @@ public class JobTestsFlow : GameTest
         Assert.NotNull(PlayLevel());
         Assert.Equal("Level_1_0", Application.loadedLevelName);
         Assert.True(Active("GameMenu") && Active("InGameMenu") && !Active("LevelMenu") && !Active("LevelLoading"));
-        var conditions = GameObject.Find("Conditions").GetComponentsInChildren<Text>();
-        Assert.Equal(new[] { "star : 0 / 3", "jump : 0 / 2" }, conditions.Select(t => t.text));
+        Assert.Equal(new[] { "star : 0 / 3", "jump : 0 / 2" }, Conditions());
         var icon = GameObject.Find("StarIcon1").GetComponent<Image>();
         Assert.NotEqual(Color.yellow, icon.color);
         Device.Contact("Player", "Star1", true, "enter");            // a star taken counts and lights the first icon
-        Assert.Equal(("star : 1 / 3", Color.yellow), (conditions[0].text, icon.color));
+        Assert.Equal(("star : 1 / 3", Color.yellow), (Conditions()[0], icon.color));
     }
 
     [Fact]

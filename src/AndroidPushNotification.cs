@@ -32,9 +32,6 @@ public class AndroidPushNotification : MonoBehaviour {
 		pushDate = new DateTime(pushDate.Year, pushDate.Month, pushDate.Day, pushNextDayTime, 0, 0, pushDate.Kind);
 
 		NewPush(Names.PushBodyEveryDay[UnityEngine.Random.Range(0, Names.PushBodyEveryDay.Length)], pushDate);
-
-		int callbackID = SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("test10sec", "message", 10);
-		callbackID = SA_Singleton<AndroidNotificationManager>.instance.ScheduleLocalNotification("test20sec", "message", 20);
 		#else
 		responce.Log("StartPush() error : platform isn't Android"); 		
 		#endif

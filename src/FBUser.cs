@@ -49,9 +49,9 @@ public class FBUser {
 		
 		if(dict.ContainsKey("birthday")) {
 			var birthday = (string)dict["birthday"];
-			// DateTime.Parse uses the current culture, so a date such as "11/29/1991" depends on
-			// the device locale to parse.
-			Birth_day  = DateTime.Parse(birthday);
+			// The profile gives the date month first ("11/29/1991"), so it is parsed with the invariant
+			// culture, whatever the device locale.
+			Birth_day  = DateTime.Parse(birthday, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		if(dict.ContainsKey("age_range")) {

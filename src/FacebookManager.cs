@@ -64,8 +64,8 @@ public class FacebookManager : FacebookManagerBase {
 			FBLoginHandler();
 		FBLogoutAction += FBLogoutHandler;
 		FBUserInfoAction += FBUserInfoHandler;
-		// Passes the cached User, which may still be null at this point.
-		if(FB.IsLoggedIn)
+		// Passes the cached User only once there is one; else the user info request brings it.
+		if(FB.IsLoggedIn && User != null)
 			FBUserInfoHandler(User);
 		CallFBInit();
 	}

@@ -33,9 +33,10 @@ public class FacebookManagerBase {
 		Response.Log(string.Format("GetUserInfo( {0} )", ResponseString(result)));
 		if (!string.IsNullOrEmpty(result.Error)) {
 			Response.LogError("GetUserInfo()" + result.Error);
+			return;
 		}
 		
-		// A response with an error but a non-empty body is still parsed into a user.
+		// A response with an error delivers no user, even with a non-empty body.
 		if (!string.IsNullOrEmpty(result.Text)) {								
 			FBUser currentUser = new FBUser(result);
 			if(FBUserInfoAction != null)

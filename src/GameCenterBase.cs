@@ -21,12 +21,14 @@ public class GameCenterBase {
         Social.localUser.Authenticate((bool success) => {
             Response.Log("Login() is " + success);
             if (success) {
-                Social.LoadAchievements(LoadAchievments);
-                // Achievements load asynchronously, so reporting may start before the cached list
-                // is filled.
-                isLogedIn = true;
-                if (operations.Count > 0 && !isReporting)
-                    StartReporting();
+                // Achievements load asynchronously, so reporting starts once the cached list is
+                // filled.
+                Social.LoadAchievements((IAchievement[] loaded) => {
+                    LoadAchievments(loaded);
+                    isLogedIn = true;
+                    if (operations.Count > 0 && !isReporting)
+                        StartReporting();
+                });
             }
             else isLogedIn = false;
         });
@@ -110,9 +112,9 @@ public class GameCenterBase {
     public static void ResetAllAchieve() {
         UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform.ResetAllAchievements((bool result) => {
             Response.Log("ResetAllAchieve() is " + result);
+            Social.LoadAchievements(LoadAchievments);
         });
 
-        Social.LoadAchievements(LoadAchievments);
         // Pending operations and the cached achievement percentages are dropped with the reset.
         operations = new List<ReportOperation>();
         achievements = new List<IAchievement>();

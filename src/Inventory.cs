@@ -199,9 +199,8 @@ public class Inventory : MonoBehaviour
     // life
     public static void AddLifes(int value)
     {
-        // The timer stops only when this addition lands exactly on the cap. If an addition
-        // overshoots the cap, it is clamped, but the timer keeps running.
-        if (Life + value == SettingInfo.i.maxLifeCount && Life < SettingInfo.i.maxLifeCount)
+        // The timer stops when this addition reaches the cap; an overshoot is clamped to the cap.
+        if (Life + value >= SettingInfo.i.maxLifeCount && Life < SettingInfo.i.maxLifeCount)
         {
             StopTimer();
         }
@@ -359,7 +358,7 @@ public class Inventory : MonoBehaviour
     private static void Load(ref DateTime value, string parameter)
     {
         if (!PlayerPrefs.HasKey(parameter))
-            PlayerPrefs.SetString(parameter, DateTime.MaxValue.ToString());
+            PlayerPrefs.SetString(parameter, DateTime.Now.ToString());
 
         string loadValue = PlayerPrefs.GetString(parameter);
         // If parsing fails, TryParse leaves value as DateTime.MinValue.

@@ -66,8 +66,12 @@ public class ResourcesSaverLoader : ISaverLoader
     public static bool LoadClass<T>(string path, ref T source)
     {
         XmlSerializer serializer = new XmlSerializer(typeof(T));
-        // FileMode.Open throws a FileNotFoundException when the file does not exist. The catch
-        // covers only deserialisation.
+        // A file that does not exist yet (first run) gives false, as a failed deserialisation does.
+        if (!File.Exists(path))
+        {
+            source = default(T);
+            return false;
+        }
         using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
         {
             try

@@ -13,7 +13,7 @@ public class SaverLoader : ISaverLoader
         this.path = path;
     }
 
-    private static Response response = new Response("<b><color=green>SaverLoader</color></b>.{0}");
+    private static Response response = new Response("<b><color=green>SaverLoader</color></b>.");
 
     public bool Save<T>(T source)
     {

@@ -1,6 +1,9 @@
 // FBUser: the "/me" profile JSON as Facebook.MiniJSON hands it over; every field optional, nested objects for the
-// age range and the friends' summary, gender known only as "male"/"female".
+// age range and the friends' summary, gender known only as "male"/"female", the birthday month first on any device.
+// An error reply gives no user.
 using System;
+using System.Globalization;
+using System.Reflection;
 using Xunit;
 
 public class FacebookTests : GameTest
@@ -31,5 +34,23 @@ public class FacebookTests : GameTest
         Assert.Null(user.Birth_day);
         Assert.Null(user.FirstName);
         Assert.False(new FBUser(new FBResult(@"{""gender"":""female""}")).Gender);
+    }
+
+    [Fact]
+    public void TheBirthdayIsMonthFirstOnADayFirstDevice()
+    {
+        var device = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+        try { Assert.Equal(new DateTime(1991, 11, 29), new FBUser(new FBResult(@"{""birthday"":""11/29/1991""}")).Birth_day); }
+        finally { CultureInfo.CurrentCulture = device; }
+    }
+
+    [Fact]
+    public void AnErrorReplyWithABodyGivesNoUser()
+    {
+        typeof(FacebookManagerBase).GetMethod("GetUserInfo", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null,
+            new object[] { new FBResult(@"{""error"":{""message"":""Invalid OAuth access token."",""code"":190}}", "400 Bad Request") });
+        Assert.Null(FacebookManager.User);
+        Assert.Equal(FBState.None, FacebookManager.State);
     }
 }

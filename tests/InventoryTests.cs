@@ -1,5 +1,5 @@
 // Inventory: losing a life from full starts the life clock, game seconds bring the life back and the cap stops the
-// clock (offline regeneration at launch is JobTests 21); coins and boosts never go below zero.
+// clock, a first launch starts it (offline regeneration at launch is JobTests 21); coins and boosts never go below zero.
 using System;
 using UnityEngine;
 using Xunit;
@@ -38,6 +38,18 @@ public class InventoryTests : GameTest
         int left = Inventory.SecondToNextLifeRegenerate;
         GameSeconds(200);
         Assert.Equal(left, Inventory.SecondToNextLifeRegenerate);
+        Inventory.RemoveLifes(2);
+        Inventory.AddLifes(3);                          // past the cap: the clock stops all the same
+        GameSeconds(200);
+        Assert.Equal(left, Inventory.SecondToNextLifeRegenerate);
+    }
+
+    [Fact]
+    public void AFirstLaunchStartsTheClockNow()
+    {
+        new GameObject("Inventory").AddComponent<Inventory>();
+        Assert.Equal(180, Inventory.SecondToNextLifeRegenerate);
+        Assert.InRange((DateTime.Now - SavedTime).TotalSeconds, -2, 2);
     }
 
     [Fact]

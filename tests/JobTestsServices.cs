@@ -248,7 +248,7 @@ public class JobTestsServices : GameTest, IDisposable
         Start();
         var notifications = SA_Singleton<AndroidNotificationManager>.instance.Scheduled;
         Device.Background(true);
-        var daily = notifications.First();
+        var daily = Assert.Single(notifications);                // the daily one alone
         Assert.Contains(daily.title, Names.PushBodyEveryDay);
         var due = DateTime.Now.AddSeconds(daily.seconds);
         Assert.InRange((due - DateTime.Today.AddDays(1).AddHours(18)).TotalSeconds, -3, 3);

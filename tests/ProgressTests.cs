@@ -1,5 +1,5 @@
 // Progress: SetProgress (best stars kept on disk, the medal counted once) and the pack unlocks by stars, by
-// medals and by Facebook login; saved progress of a pack whose levels changed starts over.
+// medals and by Facebook login; saved progress of a pack whose levels changed starts over; no file yet loads nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,6 +78,14 @@ public class ProgressTests : GameTest
         Assert.Equal(0, Progress.GetProgress(1, 0, true).StarCount);
         Assert.Equal(4, Progress.GetProgress(1).Levels.Length);
         Assert.Equal(2, Progress.GetProgress(2, 0, true).StarCount);
+    }
+
+    [Fact]
+    public void LoadingBeforeTheFirstSaveGivesFalse()
+    {
+        var packs = new List<PackProgress>();
+        Assert.False(new ResourcesSaverLoader(Path.Combine(DataPath, "none.txt")).Load(ref packs));
+        Assert.Null(packs);
     }
 
     static PackInfo PacksInfoFromResources(int id)

@@ -95,7 +95,7 @@ public class Enemy : MechanicBase
         // Pushes a Player that has come to rest on the enemy, so it cannot stay still.
         if (useForCollisionStay && collision.gameObject.tag.Equals("Player") && collision.gameObject.rigidbody2D.velocity == Vector2.zero)
         {
-            collision.gameObject.rigidbody2D.velocity = GetBounce(Vector2.up);
+            collision.gameObject.rigidbody2D.velocity = GetBounce(-Vector2.up);
         }
     }
 

@@ -37,10 +37,10 @@ public class GameController : MonoBehaviour {
 
         LevelStatistic.Init();
 
-        PlayerController.WinAction  += () => WinLevel();
-        PlayerController.FailAction += () => FailLevel();
-        Sytatro.Player.FinishWin  += () => WinLevel();
-        Sytatro.Player.FinishFail += () => FailLevel();
+        PlayerController.WinAction  += WinLevel;
+        PlayerController.FailAction += FailLevel;
+        Sytatro.Player.FinishWin  += WinLevel;
+        Sytatro.Player.FinishFail += FailLevel;
 
         // WaitForSeconds follows Time.timeScale, so AddGameSecond stops firing while Pause(true)
         // holds timeScale at 0.
@@ -51,8 +51,10 @@ public class GameController : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        PlayerController.WinAction -= () => WinLevel();
-        PlayerController.FailAction -= () => FailLevel();
+        PlayerController.WinAction -= WinLevel;
+        PlayerController.FailAction -= FailLevel;
+        Sytatro.Player.FinishWin  -= WinLevel;
+        Sytatro.Player.FinishFail -= FailLevel;
     }
 
     public static int?        CurrPackId     {get; private set;}
@@ -350,14 +352,14 @@ public class GameController : MonoBehaviour {
         get {
             var packProgress = Progress.GetProgress((int)CurrPackId);
             LevelProgress nextLevelProgress = packProgress.GetProgress((int)CurrLevelId + 1);
-            if (nextLevelProgress != null) {
-                return nextLevelProgress.DayMode.State != ModeState.Blocked;
+            if (nextLevelProgress != null && nextLevelProgress.DayMode.State != ModeState.Blocked) {
+                return true;
             } else {
-                PackProgress nextPackProgress = Progress.GetProgress((int)CurrPackId + 1);
-                if (nextPackProgress == null) {
+                nextLevelProgress = Progress.GetProgress((int)CurrPackId + 1, 0);
+                if (nextLevelProgress == null) {
                     return false;
                 } else {
-                    return true;
+                    return nextLevelProgress.DayMode.State != ModeState.Blocked;
                 }
             }
 

@@ -158,7 +158,9 @@ public class Gun : ToggledObjectBase
             
             SendAction(MechanicType.CannonPush);
 
-            movePoint.SetActive(false);            
+            if (movePoint != null) {
+                movePoint.SetActive(false);
+            }
         }
     }
 

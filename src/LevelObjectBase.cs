@@ -14,8 +14,8 @@ public class LevelObjectBase : MonoBehaviour  {
     public static event Action<AudioClip> PlaySound;
     void OnCollisionEnter2D(Collision2D other) {
         if (forAll || other.gameObject.tag.Equals("Player")) {
-            // Only a null array is guarded; an empty one still throws on indexing.
-            if (PlaySound != null && clips != null) PlaySound(clips[UnityEngine.Random.Range(0, clips.Length)]);                           
+            // A null or empty array plays nothing.
+            if (PlaySound != null && clips != null && clips.Length > 0) PlaySound(clips[UnityEngine.Random.Range(0, clips.Length)]);                           
         }
     }    
 }

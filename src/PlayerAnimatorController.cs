@@ -15,7 +15,7 @@ public class PlayerAnimatorController : Sytatro.XBehaviour {
 	[SerializeField]
 	bool UseScale;
 
-	bool __scale;
+	bool __scale = true;
 	bool Scale{
 		set{
 			// Skips work when the facing is unchanged, and does nothing unless UseScale is set in

@@ -55,16 +55,20 @@ public class PlayerController : PlayerBase
             lastMechanic = value;
             // A mechanic without a row, or a state past the end of a row, throws here and is
             // swallowed, so the state stays as it was.
+            var next = State;
             try
             {
-                State = table[value][(int)State];
+                next = table[value][(int)State];
             }
             catch (System.Exception)
             {
             }
+            State = next;
 
             if(conditionsMechanicTable.ContainsKey(value) && ConditionAdd != null)
                 ConditionAdd(conditionsMechanicTable[value]);
+            if(conditionsMechanicTable.ContainsKey(value))
+                SendConditionAdd(conditionsMechanicTable[value]);
             if(MechanicUse != null)
 				MechanicUse(lastMechanic);
 			SendMechanicUse(lastMechanic);
@@ -89,6 +93,8 @@ public class PlayerController : PlayerBase
             
             if(conditionsStateTable.ContainsKey(value) && ConditionAdd != null)
                 ConditionAdd(conditionsStateTable[value]);
+            if(conditionsStateTable.ContainsKey(value))
+                SendConditionAdd(conditionsStateTable[value]);
 
             // The coroutine is started by name, so the strings must match the method names
             // exactly.
@@ -245,12 +251,14 @@ public class PlayerController : PlayerBase
         yield return new WaitForSeconds(timeToSendWinAction);
         if(WinAction != null)
             WinAction();
+        SendWinAction();
     }
 
     IEnumerator FailCoroutine () {
         yield return new WaitForSeconds(timeToSendFailAction);
         if(FailAction != null)
             FailAction();
+        SendFailAction();
     }
 
     void UpdateParameters (CustomSettings settings) {

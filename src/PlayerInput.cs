@@ -149,7 +149,7 @@ public class PlayerInput : SpriteBase {
 
     private void Update() {
         if (_isUseInTheCenter) {
-            cameraPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * _yPercent, Screen.height * _xPercent, 0));
+            cameraPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * _xPercent, Screen.height * _yPercent, 0));
             cameraPosition.z = 0;
             transform.position = cameraPosition;
         }

@@ -34,6 +34,13 @@ public class Thorn : MonoBehaviour
 
     [SerializeField] ParticleSystem particles;
 
+    Vector3 deltaPos;
+
+    void Awake()
+    {
+        // The thorn keeps its authored offset from the line's start along the whole slide.
+        deltaPos = thorn.transform.position - line.StartPosition;
+    }
 
     void OnEnable()
     {
@@ -47,8 +54,6 @@ public class Thorn : MonoBehaviour
     
     IEnumerator PushCoroutine()
     {
-        // The thorn keeps its authored offset from the line's start along the whole slide.
-        Vector3 deltaPos = thorn.transform.position - line.StartPosition;
         float value = 0;
         while (true) {
             yield return new WaitForSeconds(startTime);

@@ -41,8 +41,8 @@ public class ToggleBase : Sytatro.XBehaviour
 
     void OnEnable()
     {
-        // Overwrites the serialized spriteRend with this object's own renderer, which may be null.
-        spriteRend = GetComponent<SpriteRenderer>();
+        // Without a serialized spriteRend, this object's own renderer is used, which may be null.
+        if (spriteRend == null) spriteRend = GetComponent<SpriteRenderer>();
 
         if (obj != null) {
             obj.StateAction += StateHandler;

@@ -205,6 +205,8 @@ public class JobTestsFlow : GameTest
         Host.Frame();
         Assert.True(player == null && !Active("PauseMenu") && Time.timeScale == 1);
         Click("PauseButton");
+        // Level 3 is still blocked, but Next goes on to the first level of Sytatro, opened by the medal.
+        Assert.True(GameObject.Find("PauseNextButton").GetComponent<Button>().interactable);
         Click("PauseMenuButton");
         Host.Frame();
         Assert.True(Active("LevelMenu") && !Active("GameMenu") && Application.loadedLevel == 0);

@@ -95,17 +95,17 @@ public class FixedScrollRect : ScrollRect
 	#region Methods
 
 	/// <summary>
-	/// Jumps immediately; step 1 moves the whole range in one call. Out-of-range indexes are
-	/// ignored per axis.
+	/// Jumps immediately; step 1 moves the whole range in one call. Out-of-range indexes, and an
+	/// axis of a single step, are ignored per axis.
 	/// </summary>
 	public void SetPosition(int horizontal, int vertical)
 	{
-		if (horizontal < HorizontalSteps)
+		if (horizontal < HorizontalSteps && HorizontalSteps > 1)
 		{
 			CurrHorizontalStep = horizontal;
 			SetHorizontalPosition(CurrHorizontalStep / (HorizontalSteps - 1f), 1);
 		}
-		if (vertical < VerticalSteps)
+		if (vertical < VerticalSteps && VerticalSteps > 1)
 		{
 			CurrVerticalStep = vertical;
 			SetVerticalPosition(CurrVerticalStep / (VerticalSteps - 1f), 1);

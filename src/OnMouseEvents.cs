@@ -307,9 +307,8 @@ public class OnMouseEvents : MonoBehaviour
         else
         {
             prevFingerId = -1;
-            // With no touch the position falls to the screen origin, so the mouse pointer is never
-            // read here.
-            inputPosition = Vector2.zero;
+            // With no touch the position is the mouse pointer's.
+            inputPosition = Input.mousePosition;
             needClearData = true;
         }
         var inputPositionVector3 = new Vector3(inputPosition.x, inputPosition.y, 0);

@@ -43,11 +43,11 @@ public class SoundInfo : MonoBehaviour
         
         /// <summary>
         /// Picks a random clip from those registered for the type. Returns null when the type was
-        /// never registered.
+        /// never registered or has no clips.
         /// </summary>
         public static AudioClip Get(T type)
         {
-            if (allClips.ContainsKey(type))
+            if (allClips.ContainsKey(type) && allClips[type].Count > 0)
                 return allClips[type][UnityEngine.Random.Range(0, allClips[type].Count)];
             return null;
 

@@ -98,7 +98,8 @@ public class SoundVolume
             case SoundType.Music:
                 return MusicVolume;
         }
-        return 0f;
+        // UI sounds have no volume setting of their own and play at full volume.
+        return 1f;
     }
 
     /// <summary>

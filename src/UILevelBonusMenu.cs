@@ -63,9 +63,11 @@ public class UILevelBonusMenu : MonoBehaviour
 	IEnumerator UpdateCoroutine()
 	{
         List<PackInfo> packs = new List<PackInfo>();
+        int levelCount = 0;
         foreach (var b in bonusPacks)
         {
             packs.Add(PacksInfo.GetInfo(b));
+            levelCount += packs[packs.Count - 1].Levels.Count;
         }
 
 		// Waiting one frame lets the DeleteAllChild from a previous disable finish before new
@@ -104,9 +106,8 @@ public class UILevelBonusMenu : MonoBehaviour
                 GameObject buf = UIHelp.Create(levelButtonPrefabs[packInfo.Id], gridRoots[levelNum / levelCountForRoot]);
                 buf.GetComponent<UILevelButton>().Show(packInfo.Id, level , true);
                 bufNum++;
-                // Progress divides the running total by the current pack's count only, so with
-                // several packs the value passes 1 and is clamped.
-                SetLoading((float)bufNum / (float)packInfo.Levels.Count);
+                // Progress is the running total over the levels of all listed packs.
+                SetLoading((float)bufNum / (float)levelCount);
                 levelNum++;
                 yield return null;
             }

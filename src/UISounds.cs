@@ -57,7 +57,8 @@ public class UISounds : MonoBehaviour
             return;
         prev = clip;
         
-        musicSource.clip = clip;
+        if (musicSource != null)
+            musicSource.clip = clip;
 
         if (musicSource != null)
             musicSource.Stop();

@@ -108,20 +108,25 @@ public class JobTestsFlow : GameTest
         Assert.Equal(("star : 1 / 3", Color.yellow), (Conditions()[0], icon.color));
     }
 
-    [Fact]
-    public void Job04_DragFromThePlayerAimsShowsTheTrajectoryAndLaunches()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]                                              // a mouse with no touch, as in the editor
+    public void Job04_DragFromThePlayerAimsShowsTheTrajectoryAndLaunches(bool mouse)
     {
         var player = PlayLevel();
         var trajectory = GameObject.Find("Trajectory");
         // The player stands at world (-6, -3): screen (208, 144) on the 1280 x 720 screen, 72 pixels to a unit.
-        Device.Down(208, 144); Host.Frame();
-        Device.Move(64, 72); Host.Frame();                          // pulled 2.2 units back, down-left
+        if (mouse) Input.Mouse(new Vector2(208, 144), true); else Device.Down(208, 144);
+        Host.Frame();
+        if (mouse) Input.Mouse(new Vector2(64, 72)); else Device.Move(64, 72);   // pulled 2.2 units back, down-left
+        Host.Frame();
         Assert.True(trajectory.GetComponent<MeshRenderer>().enabled);
         var path = trajectory.GetComponent<MeshFilter>().mesh.vertices;   // from the player, dot by dot, four corners a dot
         Assert.True(path.Length >= 20);
         var fifth = path.Skip(16).Take(4).Aggregate(Vector3.zero, (sum, v) => sum + v / 4f);
         Assert.True(fifth.x > 1f && fifth.y > 0.3f, "the path leaves up and right, as aimed: " + fifth);
-        Device.Up(); Host.Frame();
+        if (mouse) Input.Mouse(new Vector2(64, 72), false); else Device.Up();
+        Host.Frame();
         var v = player.GetComponent<Rigidbody2D>().velocity;
         Assert.True(v.x > 0 && v.y > 0, "launched against the pull: " + v);
         Assert.Equal(PlayerState.PowerJump, player.GetComponent<PlayerController>().State);

@@ -94,10 +94,14 @@ public class JobTestsServices : GameTest, IDisposable
     [Fact]
     public void Job13_PresetAndCustomSettingsAreSavedAndReachTheLevels()
     {
+        SettingInfo.Use(2);                                     // chosen in an earlier run
         Start();
         Click("SettingsButton");
         Click("UnlockAllButton");
         Click("GameSettingsButton");
+        Device.Type("PresetGravity", "15");                     // saved to the preset shown, no toggle picked
+        Click("PresetSaveButton");
+        Assert.Contains("<gravity>15</gravity>", File.ReadAllText(Path.Combine(DataPath, "settingsProfile2.xml")));
         Click("Preset1Toggle");
         Device.Type("PresetGravity", "20");
         Click("PresetSaveButton");
@@ -130,6 +134,13 @@ public class JobTestsServices : GameTest, IDisposable
         var music = Find<AudioSource>("Music");
         var effects = Find<AudioSource>("Effects");
         Assert.Equal(("menu_music", true), (music.clip.name, music.isPlaying));
+        Host.BeginBuild();
+        var ui = Kit.Obj<AudioSource>("UiSound");
+        ui.gameObject.AddComponent<Sound>().Set("type", SoundType.UI);
+        Kit.Obj<UISounds>("EffectsOnlySounds").Set("menuSound", music.clip);   // no music source
+        Host.EndBuild();
+        Assert.Equal(1f, ui.volume);                            // UI sounds have no switch: full volume
+        Assert.False(Logged("NullReferenceException"));
 
         Click("SettingsButton");
         Assert.Equal(("click", 1), (effects.LastOneShot.name, effects.OneShotCount));
@@ -351,7 +362,8 @@ public class JobTestsServices : GameTest, IDisposable
         ((RectTransform)auto.transform).sizeDelta = new Vector2(100, 100);
         auto.content = (RectTransform)Kit.Obj("AutoContent", auto.transform, true).transform;
         auto.content.sizeDelta = new Vector2(500, 500);
-        auto.Set("horizontalParameters", new AutoMovingScroll.AutoMovingScrollRectParameters { use = true, step = 0.25f, time = 0.1f })
+        auto.Set("horizontalParameters",                         // back from the end, past a finish no step lands on
+                new AutoMovingScroll.AutoMovingScrollRectParameters { use = true, startPosition = 1f, step = -0.3f, time = 0.1f, finishPosition = 0.25f })
             .Set("verticalParameters", new AutoMovingScroll.AutoMovingScrollRectParameters { use = true, step = 0.2f, time = 0.1f, finishPosition = 0.5f });
         Host.EndBuild();
 
@@ -359,7 +371,7 @@ public class JobTestsServices : GameTest, IDisposable
         Host.Run(0.5f);
         Assert.InRange(fade.GetComponent<Image>().color.a, 0.8f, 1f);   // half way: fully shown
         Assert.Equal("30", fps.text);                            // 15 frames in half a second, shown per second
-        Assert.Equal((1f, 0.5f), (auto.horizontalNormalizedPosition, auto.verticalNormalizedPosition));   // stopped at the finish
+        Assert.Equal((0.25f, 0.5f), (auto.horizontalNormalizedPosition, auto.verticalNormalizedPosition));   // stopped at the finish
         Device.Background(true);
         Device.Background(false);
         Host.Run(0.3f);

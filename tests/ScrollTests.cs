@@ -1,5 +1,6 @@
 // FixedScrollRect paging: a 300 px view over 1200 px of content, four pages (normalized 0, 1/3, 2/3, 1). A release
-// settles on the nearest page; a short fling moves one page on; SetPosition ignores pages that are not there.
+// settles on the nearest page; a short fling moves one page on; SetPosition ignores pages that are not there, and a
+// single page.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -75,5 +76,8 @@ public class ScrollTests : GameTest
         Assert.Equal(0, scroll.CurrHorizontalStep);
         Assert.Equal(0f, scroll.horizontalNormalizedPosition, 3);
         Assert.Empty(changes);
+        scroll.Set("horizontalSteps", 1);                    // a carousel of one page stays put
+        scroll.SetPosition(0, 1);
+        Assert.Equal(0f, scroll.horizontalNormalizedPosition, 3);
     }
 }

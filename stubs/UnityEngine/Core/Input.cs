@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine.dll): Input as a touch screen with mouse emulation, Screen and an
-// orthographic Camera. The host sets the touches and the screen size (stand-in-only members marked so).
+// Stand-in for the Unity engine (UnityEngine.dll): Input as a touch screen with mouse emulation (or a mouse, as in the
+// editor), Screen and an orthographic Camera. The host sets the touches, the mouse and the screen size (stand-in-only
+// members marked so).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,6 +21,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly List<Touch> current = new List<Touch>();
+        static TouchPhase? mouse;   // the left button of a mouse: Began, Stationary, Ended (one frame each end); null when up
 
         public static bool simulateMouseWithTouches { get; set; } = true;
         public static int touchCount { get { return current.Count; } }
@@ -28,9 +30,17 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
 
-        public static bool GetMouseButton(int button) { return button == 0 && simulateMouseWithTouches && current.Count > 0; }
-        public static bool GetMouseButtonDown(int button) { return GetMouseButton(button) && current[0].phase == TouchPhase.Began; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && simulateMouseWithTouches && current.Count > 0 && (current[0].phase == TouchPhase.Ended || current[0].phase == TouchPhase.Canceled); }
+        public static bool GetMouseButton(int button) { return button == 0 && (simulateMouseWithTouches && current.Count > 0 || mouse != null && mouse != TouchPhase.Ended); }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && (simulateMouseWithTouches && current.Count > 0 && current[0].phase == TouchPhase.Began || mouse == TouchPhase.Began); }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && (simulateMouseWithTouches && current.Count > 0 && (current[0].phase == TouchPhase.Ended || current[0].phase == TouchPhase.Canceled) || mouse == TouchPhase.Ended); }
+
+        /// <summary>Stand-in only: a mouse (no touch) moves to a point (pixels) and presses or releases its left button.</summary>
+        public static void Mouse(Vector2 position, bool? press = null)
+        {
+            mousePosition = position;
+            if (press == true) mouse = TouchPhase.Began;
+            else if (press == false && mouse != null) mouse = TouchPhase.Ended;
+        }
 
         /// <summary>Stand-in only: a finger touches the screen at a point (pixels) for the next frame.</summary>
         public static void TouchDown(int fingerId, Vector2 position)
@@ -63,6 +73,7 @@ namespace UnityEngine
         internal static void FrameEnded()
         {
             current.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+            if (mouse != null) mouse = mouse == TouchPhase.Ended ? (TouchPhase?)null : TouchPhase.Stationary;
             for (int i = 0; i < current.Count; i++)
             {
                 var t = current[i];
@@ -71,7 +82,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Clear() { current.Clear(); mousePosition = Vector3.zero; }
+        internal static void Clear() { current.Clear(); mouse = null; mousePosition = Vector3.zero; }
     }
 
     public static class Screen

@@ -113,9 +113,14 @@ public class JobTestsFlow : GameTest
     {
         var player = PlayLevel();
         var trajectory = GameObject.Find("Trajectory");
+        var wall = Kit.Obj<BoxCollider2D>("Wall");                  // just right of the player: the path stops at once
+        wall.transform.position = new Vector3(-5.4f, -3f, 0f);
         // The player stands at world (-6, -3): screen (208, 144) on the 1280 x 720 screen, 72 pixels to a unit.
         Device.Down(208, 144); Host.Frame();
         Device.Move(64, 72); Host.Frame();                          // pulled 2.2 units back, down-left
+        // Two dots, half a unit apart, from the player to the stop a radius off the wall (0.9 to its left).
+        Assert.Equal(8, trajectory.GetComponent<MeshFilter>().mesh.vertexCount);
+        wall.enabled = false; Host.Frame();
         Assert.True(trajectory.GetComponent<MeshRenderer>().enabled);
         var path = trajectory.GetComponent<MeshFilter>().mesh.vertices;   // from the player, dot by dot, four corners a dot
         Assert.True(path.Length >= 20);

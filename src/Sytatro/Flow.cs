@@ -26,16 +26,16 @@ namespace Sytatro
         /// </summary>
         void Update()
         {
-            _scaledWidth = _width*transform.localScale.y;
-            _scaledLength = _length*transform.localScale.x;
+            _scaledWidth = _width*transform.localScale.x;
+            _scaledLength = _length*transform.localScale.y;
             _activeRadiusSQ = _scaledWidth*_scaledWidth/4f + _scaledLength*_scaledLength/4f;
         }
 
         void FixedUpdate()
         {
             // убираем потенциальный лишний апдейт - размер и дистанция
-            float scaledWidth = _width*transform.localScale.y;
-            float scaledLength = _length*transform.localScale.x;
+            float scaledWidth = _width*transform.localScale.x;
+            float scaledLength = _length*transform.localScale.y;
 
             Vector2 tangent = Player.Instance.transform.position - transform.position;
             // A cheap circle test runs first, then the rectangle test along the up and right axes.

@@ -39,9 +39,10 @@ namespace Sytatro
 		
 		public void AddRange(OptimizedList<T> items)
 		{
-			// Capacity becomes at least the old capacity plus items.Count. Count never exceeds
-			// capacity, so the loop cannot overrun.
-			GrowUp(_items.Length + items.Count);
+			// Grows only when Count plus items.Count exceeds the capacity, to at least that sum, so
+			// the loop cannot overrun.
+			if (_size + items.Count > _items.Length)
+				GrowUp(_size + items.Count);
 			foreach (T item in items)
 				_items[_size++] = item;
 		}

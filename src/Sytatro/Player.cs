@@ -555,6 +555,9 @@ namespace Sytatro
 		{
 			// A tap counts as a tap on the ball only if no arrow was drawn and the pointer is
 			// inside the collider. A second tap while floating deflates the ball back to Fly.
+			// A ball passing through a portal is left to it.
+			if (_currentPortal != null)
+				return;
 			bool flag = _arrow.RenderedLength == 0f && _arrow.LastLength == 0f && Collider.OverlapPoint(Scene.Instance.MouseWorldPosition);
 			if (flag || (State == States.Fly && Body.velocity.sqrMagnitude > 0.1f) || State == States.FlyUp)
 			{

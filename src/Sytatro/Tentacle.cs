@@ -76,6 +76,7 @@ namespace Sytatro
 				{
 					// The last segment narrows to a single tip point one segment length below.
 					vertices[v + 2] = new Vector3(0, -h - s.Length, 0);
+					uvs[v + 2] = new Vector2(0.5f, 1);
 					triangles.AddRange(new[]{v, v + 1, v + 2});
 				}
 				

@@ -90,6 +90,7 @@ namespace Sytatro
 				{
 					dotObject.SetActive(true);
 				}
+				StopCoroutine("DotSizeCoroutine");
 				StartCoroutine("DotSizeCoroutine");
 			}
 		}
@@ -269,7 +270,7 @@ namespace Sytatro
 				drag = Mathf.Clamp(ball.drag * delta, 0, 1);
 
 			velocity += accelleration * delta;
-			int li = 0;
+			int li = 1;
 			bool touch = false;
 			while (progress < maxLength && !touch)
 			{
@@ -318,7 +319,7 @@ namespace Sytatro
 				drag = Mathf.Clamp(ball.drag * delta, 0, 1);
 
 			velocity += accelleration * delta;
-			int li = 0;
+			int li = 1;
 			bool touch = false;
 
 			RaycastHit2D[] rays = new RaycastHit2D[0];
@@ -470,7 +471,10 @@ namespace Sytatro
 					{
 						break;
 					}
-					index = count;
+					if (length - displace < _distance)
+					{
+						index = count;
+					}
 				}
 				direction = direction.normalized;
 				nextPoint = startPosition + direction * displace;

@@ -274,7 +274,7 @@ namespace Sytatro
 			Vector2 localPosition = ball.transform.position;
 
 			OptimizedList<Vector3> newPoints = new OptimizedList<Vector3>();
-			// Index 0 is written here and again by the first step, so the origin is overwritten.
+			// Index 0 is the origin; the steps follow from index 1.
 			newPoints[0] = localPosition;
 
 			float delta = Time.fixedDeltaTime;
@@ -285,7 +285,7 @@ namespace Sytatro
 			// The force is applied as a single fixed-step impulse before the first step.
 			localVelocity += localAcceleration * delta;
 
-			int id = 0;
+			int id = 1;
 
 			bool ho = false;
 			while (length < maxLength && !ho)
@@ -356,7 +356,7 @@ namespace Sytatro
 			float length = 0f;
 			velocity += localAcceleration * delta;
 
-			int id = 0;
+			int id = 1;
 
 			ray = new RaycastHit2D();
 			bool ho = false;
@@ -391,6 +391,11 @@ namespace Sytatro
 				length += moveLength;
 				newPoints[id++] = localPosition;
 
+			}
+			// A path that ends at its length hit nothing to rebound from.
+			if (!ho)
+			{
+				ray = new RaycastHit2D();
 			}
 
 			return newPoints;
@@ -485,8 +490,11 @@ namespace Sytatro
 					{
 						break;
 					}
-					// Forces the outer loop to end after placing this point.
-					i = count;
+					// Ends the outer loop after the last point that fits on the final segment.
+					if (distance - offsetStep < _distance)
+					{
+						i = count;
+					}
 				}
 				direction = direction.normalized;
 				finishPoint = startPosition + direction * offsetStep;

@@ -140,6 +140,13 @@ namespace Sytatro.Render
             return 0;
         }
 
+        private void OnEnable()
+        {
+            // Buffers that OnDisable destroyed are built again, with every element in them.
+            foreach (var element in _elements)
+                element.CachedTransform.hasChanged = true;
+        }
+
         private void OnDisable()
         {
             // Null check covers buffers Unity has already destroyed, such as on scene unload.

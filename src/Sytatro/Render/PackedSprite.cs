@@ -80,14 +80,14 @@ namespace Sytatro.Render
         }
 
         /// <summary>
-        /// Null until an atlas has been prepared once; afterwards it reads the current atlas
-        /// material.
+        /// Null until an atlas has been prepared once, and while there is no atlas; otherwise it
+        /// reads the current atlas material.
         /// </summary>
         internal override Material Material
         {
             get
             {
-                if (_lastMaterial == null)
+                if (_lastMaterial == null || _atlas == null)
                     return null;
                 return _atlas.AtlasMaterial;
             }

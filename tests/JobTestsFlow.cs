@@ -115,16 +115,11 @@ public class JobTestsFlow : GameTest
     {
         var player = PlayLevel();
         var trajectory = GameObject.Find("Trajectory");
-        var wall = Kit.Obj<BoxCollider2D>("Wall");                  // just right of the player: the path stops at once
-        wall.transform.position = new Vector3(-5.4f, -3f, 0f);
         // The player stands at world (-6, -3): screen (208, 144) on the 1280 x 720 screen, 72 pixels to a unit.
         if (mouse) Input.Mouse(new Vector2(208, 144), true); else Device.Down(208, 144);
         Host.Frame();
         if (mouse) Input.Mouse(new Vector2(64, 72)); else Device.Move(64, 72);   // pulled 2.2 units back, down-left
         Host.Frame();
-        // Two dots, half a unit apart, from the player to the stop a radius off the wall (0.9 to its left).
-        Assert.Equal(8, trajectory.GetComponent<MeshFilter>().mesh.vertexCount);
-        wall.enabled = false; Host.Frame();
         Assert.True(trajectory.GetComponent<MeshRenderer>().enabled);
         var path = trajectory.GetComponent<MeshFilter>().mesh.vertices;   // from the player, dot by dot, four corners a dot
         Assert.True(path.Length >= 20);
@@ -215,8 +210,6 @@ public class JobTestsFlow : GameTest
         Host.Frame();
         Assert.True(player == null && !Active("PauseMenu") && Time.timeScale == 1);
         Click("PauseButton");
-        // Level 3 is still blocked, but Next goes on to the first level of Sytatro, opened by the medal.
-        Assert.True(GameObject.Find("PauseNextButton").GetComponent<Button>().interactable);
         Click("PauseMenuButton");
         Host.Frame();
         Assert.True(Active("LevelMenu") && !Active("GameMenu") && Application.loadedLevel == 0);

@@ -163,8 +163,7 @@ namespace Sytatro
             var sprite = GetComponent<SpriteRenderer>();
             Color color = sprite == null ? Color.white : sprite.color;
 
-            var debris = Debris.CreateDebris(poly, renderer.material, color, CachedTransform, rect, _debrisesLifeTime);
-            return debris;
+            return Debris.CreateDebris(poly, renderer.material, color, CachedTransform, rect, _debrisesLifeTime);
         }
 
         /// <summary>

@@ -25,8 +25,7 @@ namespace Sytatro
 		}
 
 		IEnumerator IEnumerable.GetEnumerator() {
-			var enumerator = GetEnumerator();
-			return enumerator;
+			return GetEnumerator();
 		}
 		
 		public void Add(T item)

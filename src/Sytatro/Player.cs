@@ -714,8 +714,7 @@ namespace Sytatro
 			Vector2 dir = new Vector2(CachedTransform.position.x - toSight.x,
 			                          CachedTransform.position.y - toSight.y).normalized;
 			
-			Vector2 forceDir = dir * DetermineForce(_arrow.LastLength);
-			return forceDir;
+			return dir * DetermineForce(_arrow.LastLength);
 		}
 
 		internal void SetTapAreaPoint(float tapAreaPositionX)

@@ -48,7 +48,7 @@ public class Food : MechanicBase
     {
         if (effect != null)
         {
-            var effectGO = (GameObject)GameObject.Instantiate(effect, transform.position, Quaternion.identity);
+            GameObject.Instantiate(effect, transform.position, Quaternion.identity);
 
         }
     }

@@ -44,16 +44,16 @@ public class GameCenter : GameCenterBase
         Login();
     }
 
-	static void HandleBonusStar(int obj) {		
+	static void HandleBonusStar(int bonusStarCount) {		
 	}
 
-	static void HandleState(PlayerState arg1, PlayerState arg2) {
-		if(arg1 == PlayerState.BubbleFly )
+	static void HandleState(PlayerState prevState, PlayerState newState) {
+		if(prevState == PlayerState.BubbleFly )
 			AddProgress(new ReportOperation(clown_100bubble, 1, false), false);
 	}
 
-	static void HandleFBState (FBState obj) {
-		switch(obj) {
+	static void HandleFBState (FBState state) {
+		switch(state) {
 		case FBState.Login:
 		case FBState.User:
 			AddProgress(new ReportOperation(progress_facebook, 100, true));
@@ -61,11 +61,11 @@ public class GameCenter : GameCenterBase
 		}
 	}
 
-	static void HandleMedalCount (int obj) {
+	static void HandleMedalCount (int medalCount) {
 	}
 
-    static void HandleMechanicUse(MechanicType obj) {
-        switch (obj) {
+    static void HandleMechanicUse(MechanicType mechanic) {
+        switch (mechanic) {
             case MechanicType.CannonPush:
                 AddProgress(new ReportOperation(danger_100gun, 1), false);               
 			break;
@@ -81,8 +81,8 @@ public class GameCenter : GameCenterBase
         }
     }
 
-	static void HandleConditionAdd (ConditionType obj) {
-		switch (obj) {
+	static void HandleConditionAdd (ConditionType condition) {
+		switch (condition) {
 			case ConditionType.jump:
 				AddProgress(new ReportOperation(speed_100jumps, 1), false);
 				break;
@@ -93,9 +93,9 @@ public class GameCenter : GameCenterBase
         AddProgress(new ReportOperation(progress_start, 100), true);
     }	
     
-    static void HandlePackUpdate(PackProgress obj) {						
-		if(obj.IsPassed) {			
-			switch (obj.Id) {
+    static void HandlePackUpdate(PackProgress pack) {						
+		if(pack.IsPassed) {			
+			switch (pack.Id) {
 				case 1:
                 AddProgress(new ReportOperation(speed_done, 100), true);
 				break;
@@ -107,8 +107,8 @@ public class GameCenter : GameCenterBase
 				break;
 			}
         }
-		if(obj.IsAllStars) {				
-			switch (obj.Id) {
+		if(pack.IsAllStars) {				
+			switch (pack.Id) {
 				case 1:
 				AddProgress(new ReportOperation(speed_allstars, 100), true);
 				break;

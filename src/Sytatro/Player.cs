@@ -558,8 +558,8 @@ namespace Sytatro
 			// A ball passing through a portal is left to it.
 			if (_currentPortal != null)
 				return;
-			bool flag = _arrow.RenderedLength == 0f && _arrow.LastLength == 0f && Collider.OverlapPoint(Scene.Instance.MouseWorldPosition);
-			if (flag || (State == States.Fly && Body.velocity.sqrMagnitude > 0.1f) || State == States.FlyUp)
+			bool isTapOnBall = _arrow.RenderedLength == 0f && _arrow.LastLength == 0f && Collider.OverlapPoint(Scene.Instance.MouseWorldPosition);
+			if (isTapOnBall || (State == States.Fly && Body.velocity.sqrMagnitude > 0.1f) || State == States.FlyUp)
 			{
 				Body.gravityScale = 0f;
 				DetachCurrentLift();

@@ -101,14 +101,14 @@ namespace Sytatro.Render
         {
             if (_spriteInfo != null)
             {
-                var localToWorldMatrix = CachedTransform;
+                var cachedTransform = CachedTransform;
                 float hw = 0.5f;
                 // Vertex order bottom-left, bottom-right, top-left, top-right must match the
                 // buffer's index pattern.
-                verts.Add(localToWorldMatrix.TransformPoint(new Vector3(-hw, -hw, 0f)));
-                verts.Add(localToWorldMatrix.TransformPoint(new Vector3(hw, -hw, 0f)));
-                verts.Add(localToWorldMatrix.TransformPoint(new Vector3(-hw, hw, 0f)));
-                verts.Add(localToWorldMatrix.TransformPoint(new Vector3(hw, hw, 0f)));
+                verts.Add(cachedTransform.TransformPoint(new Vector3(-hw, -hw, 0f)));
+                verts.Add(cachedTransform.TransformPoint(new Vector3(hw, -hw, 0f)));
+                verts.Add(cachedTransform.TransformPoint(new Vector3(-hw, hw, 0f)));
+                verts.Add(cachedTransform.TransformPoint(new Vector3(hw, hw, 0f)));
 
 
                 var rect = _spriteInfo.UVs;

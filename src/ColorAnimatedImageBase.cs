@@ -29,7 +29,6 @@ public class ColorAnimatedImageBase : MonoBehaviour
 	private Color GetColor(float value)
 	{
 		num = Mathf.Clamp ((int)(value/deltaSize), 0, colors.Length - 1);
-		Color result = Color.Lerp(colors [num], colors [num + 1], value / deltaSize - num);
-		return result;
+		return Color.Lerp(colors [num], colors [num + 1], value / deltaSize - num);
 	}
 }

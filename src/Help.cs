@@ -43,8 +43,7 @@ public class Help
             // starts at the first byte.
             memStream.Write(arrBytes, 0, arrBytes.Length);
             memStream.Seek(0, SeekOrigin.Begin);
-            var obj = binForm.Deserialize(memStream);
-            return obj;
+            return binForm.Deserialize(memStream);
         }
     }
 

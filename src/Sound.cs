@@ -23,11 +23,11 @@ public class Sound : MonoBehaviour {
         SoundVolume.VolumeAction -= HandleMusicVolume;
     }
 
-    void HandleMusicVolume(SoundType type, float obj)
+    void HandleMusicVolume(SoundType type, float volume)
     {
         if (source != null && type == this.type)
         {
-            source.volume = obj;
+            source.volume = volume;
         }
     }
 }

@@ -18,16 +18,16 @@ public class TrainingInLevelBubble : MonoBehaviour {
     }
 
     /// <summary>
-    /// Activated when arg2 is BubbleFly and destroyed when arg1 is. Once destroyed, it never
+    /// Activated when curr is BubbleFly and destroyed when prev is. Once destroyed, it never
     /// reappears.
     /// </summary>
-    void Handle_State(PlayerState arg1, PlayerState arg2)
+    void Handle_State(PlayerState prev, PlayerState curr)
     {
-        if (arg2==PlayerState.BubbleFly)
+        if (curr==PlayerState.BubbleFly)
         {
             gameObject.SetActive(true);
         }
-        if (arg1 == PlayerState.BubbleFly)
+        if (prev == PlayerState.BubbleFly)
         {
             Destroy(this.gameObject);
         }

@@ -16,13 +16,13 @@ public class TrainingInLevelGun : MonoBehaviour
         player._StateAction -= Handle_State;
     }
 
-    void Handle_State(PlayerState arg1, PlayerState arg2)
+    void Handle_State(PlayerState prev, PlayerState curr)
     {
-        if (arg2 == PlayerState.InsideGun)
+        if (curr == PlayerState.InsideGun)
         {
             gameObject.SetActive(true);
         }
-        if (arg1 == PlayerState.InsideGun)
+        if (prev == PlayerState.InsideGun)
         {
             Destroy(this.gameObject);
         }

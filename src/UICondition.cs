@@ -58,12 +58,12 @@ public class UICondition : MonoBehaviour
     }
 
     /// <summary>
-    /// obj is the changed condition type; updates for other types are ignored. Needs Show to have
+    /// type is the changed condition type; updates for other types are ignored. Needs Show to have
     /// run so description is set.
     /// </summary>
-    private void UpdateValue(object obj, int value)
+    private void UpdateValue(object type, int value)
     {
-        if (info != null && obj.Equals(info.Type) && text != null)
+        if (info != null && type.Equals(info.Type) && text != null)
         {
             text.text = string.Format(formatString, description.Name, value, info.Value);
         }

@@ -46,11 +46,11 @@ public class UICounter : MonoBehaviour
         rect.OnIntValueChanged -= HandleOnIntValueChanged;
     }
 
-    private void HandleOnIntValueChanged(int arg1, int arg2)
+    private void HandleOnIntValueChanged(int horizontalStep, int verticalStep)
     {
-        // Only the horizontal step is used; arg1 must be below HorizontalSteps or indexing throws.
+        // Only the horizontal step is used; it must be below HorizontalSteps or indexing throws.
         images[prevStep].sprite = passiveSprite;
-        prevStep = arg1;
+        prevStep = horizontalStep;
         images[prevStep].sprite = activeSprite;
     }
 }

@@ -98,9 +98,9 @@ public class UIGameMenu : MonoBehaviour
         }
     }
 
-    private void UpdateValue(object obj, int value)
+    private void UpdateValue(object type, int value)
     {
-        if (obj.Equals(ConditionType.star))
+        if (type.Equals(ConditionType.star))
         {
             // Star count fills the icons in order, for example a value of 2 lights the first two
             // and dims the third.

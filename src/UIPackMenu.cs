@@ -61,15 +61,15 @@ public class UIPackMenu : MonoBehaviour
         GameController.ActionUpdateCurrId += HandleUpdateCurrId;
     }
     
-    void HandleUpdateCurrId(int? arg1, int? arg2)
+    void HandleUpdateCurrId(int? packId, int? levelId)
     {
-        if (arg1.HasValue)
+        if (packId.HasValue)
         {
             // Scrolls to the page whose pack id matches; an id not in packIds leaves the position
             // unchanged.
             for (int i = 0; i < packIds.Length; i++)
             {
-                if (packIds[i] == arg1.Value)
+                if (packIds[i] == packId.Value)
                 {
                     rect.SetPosition(i, 1);
                     break;
@@ -78,18 +78,18 @@ public class UIPackMenu : MonoBehaviour
         }
     }
     
-    void HandleOnIntValueChanged(int arg1, int arg2)
+    void HandleOnIntValueChanged(int horizontalStep, int verticalStep)
     {
         if (stars != null)
-            stars.text = starStrings[arg1];
+            stars.text = starStrings[horizontalStep];
         if (medals != null)
-            medals.text = medalStrings[arg1];
+            medals.text = medalStrings[horizontalStep];
         if (packName != null)
-            packName.text = nameStrings[arg1];
+            packName.text = nameStrings[horizontalStep];
         // With packs on steps 0 to HorizontalSteps-1, the left arrow is disabled on the first step
         // and the right arrow on the last.
-        leftButton.interactable = arg1 != 0;
-        rightButton.interactable = arg1 != rect.HorizontalSteps - 1;
+        leftButton.interactable = horizontalStep != 0;
+        rightButton.interactable = horizontalStep != rect.HorizontalSteps - 1;
     }
 
     void OnDisable()

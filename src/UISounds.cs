@@ -41,9 +41,9 @@ public class UISounds : MonoBehaviour
         PlayerController.WinAction -= HandleWin;
     }
 
-    void HandleUpdateCurrId(int? arg1, int? arg2)
+    void HandleUpdateCurrId(int? packId, int? levelId)
     {
-        var clip = arg2.HasValue ? levelSound : menuSound;
+        var clip = levelId.HasValue ? levelSound : menuSound;
         // Level music always restarts on a level change, while menu music keeps playing if it is
         // already on.
         PlayMusic(clip, clip != menuSound);

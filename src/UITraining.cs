@@ -66,14 +66,14 @@ public class UITraining : MonoBehaviour
         GameController.ActionUpdateCurrId -= HandleUpdateCurrId;
     }
 
-    void HandleUpdateCurrId(int? arg1, int? arg2)
+    void HandleUpdateCurrId(int? packId, int? levelId)
     {
         // A level change cancels any running animation or fade, so a new tutorial never mixes with
         // the previous one.
         StopAllCoroutines();
         isClosing = false;
-        if (arg1.HasValue && arg2.HasValue)
-            sprites = TrainingInfo.Get(arg1.Value, arg2.Value);
+        if (packId.HasValue && levelId.HasValue)
+            sprites = TrainingInfo.Get(packId.Value, levelId.Value);
         else
             sprites = new Sprite[0];
 

@@ -156,8 +156,8 @@ public class PlayerInput : SpriteBase {
     }
 
     private void StateHandler(PlayerState prev, PlayerState curr) {
-        // 0 is the enum's default value. Aiming stays enabled there and in both targeting states.
-        if (curr == 0 || curr == PlayerState.PowerTargeting || curr == PlayerState.Targeting) {
+        // Static is the enum's default value. Aiming stays enabled there and in both targeting states.
+        if (curr == PlayerState.Static || curr == PlayerState.PowerTargeting || curr == PlayerState.Targeting) {
             isActive = true;
         } else {
             // Any other state cancels an aim in progress by reporting a zero-power finish.

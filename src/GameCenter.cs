@@ -47,8 +47,8 @@ public class GameCenter : GameCenterBase
 	static void HandleBonusStar(int bonusStarCount) {		
 	}
 
-	static void HandleState(PlayerState prevState, PlayerState newState) {
-		if(prevState == PlayerState.BubbleFly )
+	static void HandleState(PlayerState prev, PlayerState curr) {
+		if(prev == PlayerState.BubbleFly )
 			AddProgress(new ReportOperation(clown_100bubble, 1, false), false);
 	}
 

@@ -93,9 +93,9 @@ public class Gun : ToggledObjectBase
         PlayerController.StateAction += HandleState;
     }
 
-    void HandleState(PlayerState arg1, PlayerState arg2)
+    void HandleState(PlayerState prev, PlayerState curr)
     {
-        if (arg2 == PlayerState.BubbleFly) {
+        if (curr == PlayerState.BubbleFly) {
             canCharge = false;
         }
         else {

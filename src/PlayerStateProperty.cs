@@ -96,10 +96,10 @@ public class PlayerStateProperty : MonoBehaviour {
 	#endregion
 
 	#region Handlers
-	protected void Handle_State (PlayerState arg1, PlayerState arg2) {
+	protected void Handle_State (PlayerState prev, PlayerState curr) {
 		// The value named Height is applied as the circle radius.
-		Material = dictMaterial.ContainsKey(arg2) ?  dictMaterial[arg2] : defaultMaterial;
-		Height = dictHeight.ContainsKey(arg2) ?  dictHeight[arg2] : defaultHeight;
+		Material = dictMaterial.ContainsKey(curr) ?  dictMaterial[curr] : defaultMaterial;
+		Height = dictHeight.ContainsKey(curr) ?  dictHeight[curr] : defaultHeight;
 	}
 	#endregion
 }

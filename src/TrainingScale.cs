@@ -15,7 +15,7 @@ public class TrainingScale : MonoBehaviour {
     /// <summary>
     /// Any zoom, whatever its amount, removes this hint for good.
     /// </summary>
-    void HandleZoomAction(float obj)
+    void HandleZoomAction(float zoomDelta)
     {
         Destroy(this.gameObject);
     }
